@@ -1,0 +1,45 @@
+using Rhino.DocObjects;
+using Rhino.Geometry;
+using Rhino;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Scissortail.Model.Animation.Animators;
+
+namespace Scissortail.Model.Viewport
+{
+    /// <summary>
+    /// Outline that traces the screen-space silhouette boundary of a geometry from the current
+    /// view.
+    /// </summary>
+    public class Silhouette_ViewportPolyline : ViewportPolyline
+    {
+        private double Tolerance => RhinoDoc.ActiveDoc.ModelAbsoluteTolerance;
+
+
+        public GeometryBase Geometry { get; set; }
+        public Silhouette_ViewportPolyline(GeometryBase geometry) : base(null)
+        {
+            Geometry = geometry;
+        }
+
+        public override Polyline GetPolyline()
+        {
+            Silhouette[] silhouettes = Silhouette.Compute(Geometry, Rhino.Geometry.SilhouetteType.Boundary, CurrentViewport, Tolerance, RhinoDoc.ActiveDoc.ModelAngleToleranceRadians);
+            List<LineCurve> lines = new List<LineCurve>();
+            foreach (Silhouette silhouette in silhouettes)
+            {
+                // Each silhouette curve is reduced to a straight line between its endpoints before
+                // joining.
+                if (silhouette.Curve != null) lines.Add(new LineCurve(silhouette.Curve.PointAtStart, silhouette.Curve.PointAtEnd));
+            }
+            Curve[] curves = Curve.JoinCurves(lines);
+            // With no joined curve there is nothing to draw, and Draw skips a null polyline.
+            if (curves.Count() < 1) return null;
+            // Only the first joined curve is used; any other loops are dropped.
+            Curve curve = curves[0];
+            curve.MakeClosed(Tolerance);
+            return WorldToViewport(ConvertToPolyline(curve));
+        }
+    }
+}
