@@ -3,7 +3,6 @@ using Grasshopper.Kernel.Types;
 using Rhino.Display;
 using Rhino.DocObjects;
 using Rhino.Geometry;
-using Rhino.Render;
 using Scissortail.Model.Annotation;
 using System;
 using System.Linq;

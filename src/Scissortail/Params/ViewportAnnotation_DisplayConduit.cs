@@ -2,7 +2,6 @@ using Rhino.Display;
 using Rhino.DocObjects;
 using Rhino.Geometry;
 using Rhino;
-using Scissortail.Model.Annotation.Label;
 using Scissortail.Model.Animation.Animators;
 using Scissortail.Model.Viewport;
 

@@ -1,4 +1,3 @@
-using Grasshopper.Kernel.Parameters;
 using Grasshopper.Kernel.Types;
 using GH_IO.Serialization;
 using ScissortailGH.Model.Animation;

@@ -1,4 +1,3 @@
-using Grasshopper.Kernel.Parameters;
 using Grasshopper.Kernel.Types;
 using Scissortail.Model.Projects;
 using ScissortailGH.Model.Animation;

@@ -1,6 +1,5 @@
 using Grasshopper.Kernel;
 using Rhino.Geometry;
-using Rhino.Render;
 using Scissortail.Model.Annotation;
 using Scissortail.Params;
 using STUDIO.GH.Components;

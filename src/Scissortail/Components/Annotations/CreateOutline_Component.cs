@@ -3,7 +3,6 @@ using Grasshopper.Kernel;
 using Rhino.Geometry;
 using Scissortail.Model.Annotation;
 using Scissortail.Params;
-using STUDIO.Core.Animation;
 using STUDIO.GH.Components;
 using System;
 using System.Drawing;

@@ -5,7 +5,6 @@ using Scissortail.Params;
 using STUDIO.GH.Components;
 using Scissortail.Model.Viewport;
 using System;
-using Rhino.UI;
 using System.Drawing;
 
 namespace Scissortail.Components.Viewport

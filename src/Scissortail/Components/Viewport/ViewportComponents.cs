@@ -3,7 +3,6 @@ using Rhino;
 using Rhino.Display;
 using Scissortail.Components.Annotations;
 using STUDIO.GH.Components;
-using STUDIO.GH.Graphics;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -62,9 +62,9 @@ namespace Scissortail.Model.Animation
       var status = step.GetValueAtFrame(frame);
       var stepLength = step.EndValue - step.StartValue;
       status -= step.StartValue;
-      // A zero-length step (or a reversed one) skips the division and returns the raw offset
-      // instead.
-      if (stepLength > 0)
+      // A step back to an earlier state has a negative span and divides the same way; only a
+      // zero span skips the division and returns the raw offset instead.
+      if (stepLength != 0)
       {
         status /= stepLength;
       }

@@ -1,8 +1,9 @@
-using Grasshopper.Kernel.Geometry;
 using Rhino;
 using Rhino.Display;
 using Rhino.Geometry;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
 
 namespace Scissortail.Model.Annotation
 {
@@ -33,6 +34,40 @@ namespace Scissortail.Model.Annotation
         {
             // Column count follows the header list, so Headers must not be null.
             var columns = Headers.Count;
+            var rows = new List<(List<string> Cells, double Size)> { (Headers, HeaderSize) };
+            if (Data != null)
+                rows.AddRange(Data.Select(r => (r, DataSize)));
+
+            // Each column is as wide as its widest cell, with Spacing before the next column.
+            var columnX = new double[columns];
+            double x = Location.X;
+            for (int c = 0; c < columns; c++)
+            {
+                columnX[c] = x;
+                x += rows.Max(r => c < r.Cells.Count ? TextWidth(display, r.Cells[c], r.Size) : 0) + Spacing;
+            }
+
+            // Rows run down the screen from Location: the title, the headers, then the data, with
+            // Padding between them.
+            double y = Location.Y;
+            if (!string.IsNullOrEmpty(Title))
+            {
+                display.Draw2dText(Title, Color.Black, new Point2d(Location.X, y), false, (int)TitleSize, FontName);
+                y += TitleSize + Padding;
+            }
+            foreach (var row in rows)
+            {
+                for (int c = 0; c < columns && c < row.Cells.Count; c++)
+                    display.Draw2dText(row.Cells[c], Color.Black, new Point2d(columnX[c], y), false, (int)row.Size, FontName);
+                y += row.Size + Padding;
+            }
+        }
+
+        private const string FontName = "Roboto";
+
+        private static double TextWidth(DisplayPipeline display, string text, double size)
+        {
+            return display.Measure2dText(text, new Point2d(0, 0), false, 0, (int)size, FontName).Width;
         }
     }
 }

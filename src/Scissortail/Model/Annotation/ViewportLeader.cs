@@ -269,6 +269,12 @@ namespace Scissortail.Model.Annotation
     /// </summary>
     public override void UpdateChildrenStatus(double status)
     {
+      // The children are built in the first Draw, which pushes the status to them itself.
+      if (Tag is null || LeaderLine is null || Label is null)
+      {
+        return;
+      }
+
       // SECTION 1 
       Tag.Status = status.Remap(new Interval(0, 0.25), new Interval(0, 1));
 

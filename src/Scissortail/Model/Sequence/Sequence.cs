@@ -32,10 +32,12 @@ namespace Scissortail.Model.Sequence
         public Sequence(IEnumerable<ISequence> sequences)
         {
             Steps = new List<Step>();
+            // Copies are added, as AddStep trims steps in place and the input steps may be held
+            // elsewhere.
             if (sequences is not null)
                 foreach (var s in sequences)
                     foreach (var step in s.Steps)
-                        AddStep(step);
+                        AddStep((Step)step.Copy());
         }
         public ISequence Copy()
         {
@@ -44,13 +46,14 @@ namespace Scissortail.Model.Sequence
         }
         public void AddStep(Step step)
         {
+            // Trimming first, as a step covering every existing one leaves none to walk past.
+            TrimExistingStepsWithNew(step);
+
             if (Steps.Count < 1)
             {
                 Steps.Add(step);
                 return;
             }
-
-            TrimExistingStepsWithNew(step);
 
             int idx = Steps.Count - 1;
             // Walks back past every step starting at or after the new step's end so the insert

@@ -1,4 +1,3 @@
-using Grasshopper.Kernel.Geometry;
 using Rhino;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using System.Linq;
 using Scissortail.Model.Animation.Animators;
 using Rhino.Display;
 using STUDIO.RhinoCommon;
-using Rhino.Collections;
 
 namespace Scissortail.Model.Viewport
 {

@@ -2,13 +2,11 @@ using Rhino.Display;
 using Rhino.DocObjects;
 using Rhino.Geometry;
 using Rhino;
-using Scissortail.Model.Annotation.Label;
 using Scissortail.Model.Animation.Animators;
 using STUDIO.RhinoCommon.RhinoGeometryExtensions;
 using System;
 using System.Drawing;
 using System.Linq;
-using Rhino.Render;
 
 namespace Scissortail.Model.Viewport
 {

@@ -4,7 +4,6 @@ using Grasshopper;
 using System;
 using STUDIO.RhinoCommon.Extensions;
 using System.Windows.Forms;
-using Rhino.Proxies;
 
 namespace ScissortailGH.Components.Camera
 {
