@@ -169,7 +169,7 @@ namespace Scissortail.Tests
 
             var s = Value<ISequence>(step);
             Assert.Equal((12, 30), (s.StartFrame, s.EndFrame));
-            Assert.Empty(Out(other).VolatileData.Where(v => v != null));
+            Assert.DoesNotContain(Out(other).VolatileData, v => v != null);
         }
 
         [Fact]

@@ -3,6 +3,7 @@ using Grasshopper.GUI;
 using Grasshopper.Kernel;
 using GH_IO.Serialization;
 using Rhino;
+using Rhino.Display;
 using Rhino.Geometry;
 using Scissortail.Components.Annotations;
 using Scissortail.Components.Sequences;

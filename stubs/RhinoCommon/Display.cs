@@ -1,0 +1,552 @@
+// Stand-in for Rhino's RhinoCommon (Rhino can't be had here): views with a perspective camera,
+// display conduits, and a display pipeline that draws for real onto each view's bitmap with
+// System.Drawing.
+
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Text;
+using Rhino.DocObjects;
+using Rhino.Geometry;
+
+namespace Rhino.Display
+{
+    public enum PointStyle
+    {
+        Simple,
+        ControlPoint,
+        RoundControlPoint,
+        Square,
+        RoundSimple,
+    }
+
+    /// <summary>A window onto the model: a viewport and the bitmap it is drawn on.</summary>
+    public class RhinoView
+    {
+        private static readonly Color Background = Color.FromArgb(190, 190, 190);
+
+        private readonly Bitmap m_bitmap;
+        private bool m_drawing;
+
+        internal RhinoView(string name, int width, int height, Point3d cameraLocation, Point3d cameraTarget, Vector3d cameraUp, double lensLength)
+        {
+            Bounds = new Rectangle(0, 0, width, height);
+            ActiveViewport = new RhinoViewport(this, name, cameraLocation, cameraTarget, cameraUp, lensLength);
+            m_bitmap = new Bitmap(width, height);
+            using (var graphics = Graphics.FromImage(m_bitmap))
+            {
+                graphics.Clear(Background);
+            }
+        }
+
+        public RhinoViewport ActiveViewport { get; }
+
+        public Rectangle Bounds { get; }
+
+        /// <summary>
+        /// Clears the bitmap and lets every enabled conduit draw its foreground, in the order they
+        /// were enabled. A Redraw started while this one runs is ignored.
+        /// </summary>
+        public void Redraw()
+        {
+            if (m_drawing)
+            {
+                return;
+            }
+            m_drawing = true;
+            try
+            {
+                using (var graphics = Graphics.FromImage(m_bitmap))
+                {
+                    graphics.SmoothingMode = SmoothingMode.AntiAlias;
+                    graphics.TextRenderingHint = TextRenderingHint.AntiAlias;
+                    graphics.Clear(Background);
+                    var args = new DrawEventArgs(new DisplayPipeline(graphics, ActiveViewport), ActiveViewport);
+                    DisplayConduit.DrawAllForeground(args);
+                }
+            }
+            finally
+            {
+                m_drawing = false;
+            }
+        }
+
+        /// <summary>A copy of the view's bitmap as last drawn.</summary>
+        public Bitmap CaptureToBitmap()
+        {
+            return new Bitmap(m_bitmap);
+        }
+    }
+
+    /// <summary>A perspective camera: location, target, up vector and 35 mm lens length.</summary>
+    public class RhinoViewport
+    {
+        private readonly RhinoView m_view;
+        private Point3d m_location;
+        private Point3d m_target;
+
+        internal RhinoViewport(RhinoView view, string name, Point3d location, Point3d target, Vector3d up, double lensLength)
+        {
+            m_view = view;
+            Name = name;
+            m_location = location;
+            m_target = target;
+            CameraUp = up;
+            Camera35mmLensLength = lensLength;
+        }
+
+        public string Name { get; }
+
+        public Point3d CameraLocation => m_location;
+
+        public Point3d CameraTarget => m_target;
+
+        /// <summary>Target minus location.</summary>
+        public Vector3d CameraDirection => m_target - m_location;
+
+        public Vector3d CameraUp { get; set; }
+
+        public double Camera35mmLensLength { get; set; }
+
+        /// <summary>Moves the camera; with updateTargetLocation the target moves along, keeping the direction.</summary>
+        public void SetCameraLocation(Point3d cameraLocation, bool updateTargetLocation)
+        {
+            Vector3d direction = CameraDirection;
+            m_location = cameraLocation;
+            if (updateTargetLocation)
+            {
+                m_target = cameraLocation + direction;
+            }
+        }
+
+        /// <summary>Moves the target; with updateCameraLocation the camera moves along, keeping the direction.</summary>
+        public void SetCameraTarget(Point3d targetLocation, bool updateCameraLocation)
+        {
+            Vector3d direction = CameraDirection;
+            m_target = targetLocation;
+            if (updateCameraLocation)
+            {
+                m_location = targetLocation - direction;
+            }
+        }
+
+        /// <summary>Keeps the camera where it is and puts the target at location + direction (a zero direction is ignored).</summary>
+        public void SetCameraDirection(Vector3d cameraDirection, bool updateTargetLocation)
+        {
+            if (cameraDirection.Length <= 0)
+            {
+                return;
+            }
+            m_target = m_location + cameraDirection;
+        }
+
+        /// <summary>The camera's unit direction, screen-right and screen-up vectors.</summary>
+        internal void GetCameraFrame(out Vector3d direction, out Vector3d right, out Vector3d up)
+        {
+            direction = CameraDirection;
+            if (!direction.Unitize())
+            {
+                direction = -Vector3d.ZAxis;
+            }
+            right = Vector3d.CrossProduct(direction, CameraUp);
+            if (!right.Unitize())
+            {
+                // The up vector is missing or along the view: fall back to a world axis.
+                right = Vector3d.CrossProduct(direction, Vector3d.ZAxis);
+                if (!right.Unitize())
+                {
+                    right = Vector3d.CrossProduct(direction, Vector3d.YAxis);
+                    right.Unitize();
+                }
+            }
+            up = Vector3d.CrossProduct(right, direction);
+        }
+
+        /// <summary>
+        /// Perspective projection to client pixels (Y down): the target lands at the centre of the
+        /// view, and the pixel scale is width * lens / 36.
+        /// </summary>
+        public Point2d WorldToClient(Point3d worldPoint)
+        {
+            GetCameraFrame(out var direction, out var right, out var up);
+            Vector3d v = worldPoint - m_location;
+            double x = Vector3d.Dot(v, right);
+            double y = Vector3d.Dot(v, up);
+            double z = Vector3d.Dot(v, direction);
+            if (Math.Abs(z) < 1e-12)
+            {
+                z = z < 0 ? -1e-12 : 1e-12;
+            }
+            Rectangle bounds = m_view.Bounds;
+            double scale = bounds.Width * Camera35mmLensLength / 36.0;
+            return new Point2d(bounds.Width / 2.0 + scale * x / z, bounds.Height / 2.0 - scale * y / z);
+        }
+    }
+
+    public class DrawEventArgs : EventArgs
+    {
+        internal DrawEventArgs(DisplayPipeline display, RhinoViewport viewport)
+        {
+            Display = display;
+            Viewport = viewport;
+        }
+
+        public DisplayPipeline Display { get; }
+
+        public RhinoViewport Viewport { get; }
+    }
+
+    /// <summary>Something drawn in every view's redraw while it is enabled.</summary>
+    public class DisplayConduit
+    {
+        // Enabled conduits in the order they were enabled.
+        private static readonly List<DisplayConduit> s_enabled = new List<DisplayConduit>();
+
+        protected DisplayConduit()
+        {
+        }
+
+        public bool Enabled
+        {
+            get => s_enabled.Contains(this);
+            set
+            {
+                if (value && !s_enabled.Contains(this))
+                {
+                    s_enabled.Add(this);
+                }
+                else if (!value)
+                {
+                    s_enabled.Remove(this);
+                }
+            }
+        }
+
+        protected virtual void DrawForeground(DrawEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Draws each enabled conduit once, following the live list: conduits enabled during the
+        /// pass are drawn too, conduits disabled before their turn are skipped.
+        /// </summary>
+        internal static void DrawAllForeground(DrawEventArgs e)
+        {
+            var drawn = new HashSet<DisplayConduit>();
+            while (true)
+            {
+                DisplayConduit next = null;
+                for (int i = 0; i < s_enabled.Count; i++)
+                {
+                    if (!drawn.Contains(s_enabled[i]))
+                    {
+                        next = s_enabled[i];
+                        break;
+                    }
+                }
+                if (next == null)
+                {
+                    return;
+                }
+                drawn.Add(next);
+                next.DrawForeground(e);
+            }
+        }
+    }
+
+    /// <summary>Draws onto a view's bitmap; 3D input goes through the viewport's projection.</summary>
+    public class DisplayPipeline
+    {
+        // Keeps projected points far behind or beside the camera within what GDI+ accepts.
+        private const float MaxCoordinate = 1e6f;
+
+        private readonly Graphics m_graphics;
+        private readonly RhinoViewport m_viewport;
+
+        internal DisplayPipeline(Graphics graphics, RhinoViewport viewport)
+        {
+            m_graphics = graphics;
+            m_viewport = viewport;
+        }
+
+        private static bool Visible(Color color)
+        {
+            return !color.IsEmpty && color.A > 0;
+        }
+
+        private static float Clamp(double value)
+        {
+            if (double.IsNaN(value))
+            {
+                return 0f;
+            }
+            return (float)Math.Max(-MaxCoordinate, Math.Min(MaxCoordinate, value));
+        }
+
+        private PointF Project(Point3d point)
+        {
+            Point2d p = m_viewport.WorldToClient(point);
+            return new PointF(Clamp(p.X), Clamp(p.Y));
+        }
+
+        public void Draw2dLine(System.Drawing.Point from, System.Drawing.Point to, Color color, float thickness)
+        {
+            if (!Visible(color) || thickness <= 0)
+            {
+                return;
+            }
+            using (var pen = new Pen(color, thickness))
+            {
+                m_graphics.DrawLine(pen, from, to);
+            }
+        }
+
+        /// <summary>
+        /// Fills then strokes the rectangle; an empty or transparent colour draws nothing, and so
+        /// does a rectangle whose width or height is not positive.
+        /// </summary>
+        public void Draw2dRectangle(Rectangle rectangle, Color strokeColor, int thickness, Color fillColor)
+        {
+            if (rectangle.Width <= 0 || rectangle.Height <= 0)
+            {
+                return;
+            }
+            if (Visible(fillColor))
+            {
+                using (var brush = new SolidBrush(fillColor))
+                {
+                    m_graphics.FillRectangle(brush, rectangle);
+                }
+            }
+            if (Visible(strokeColor) && thickness > 0)
+            {
+                using (var pen = new Pen(strokeColor, thickness))
+                {
+                    m_graphics.DrawRectangle(pen, rectangle);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Text of the given pixel height, centred on the point when middleJustified, otherwise
+        /// with its lower-left corner there. A height of 0 or less draws nothing.
+        /// </summary>
+        public void Draw2dText(string text, Color color, Point2d screenCoordinate, bool middleJustified, int height, string fontface)
+        {
+            if (string.IsNullOrEmpty(text) || height <= 0 || !Visible(color))
+            {
+                return;
+            }
+            double width = TextMeasure.Width(text, fontface, height, FontStyle.Regular);
+            double left = middleJustified ? screenCoordinate.X - width / 2 : screenCoordinate.X;
+            double top = middleJustified ? screenCoordinate.Y - height / 2.0 : screenCoordinate.Y - height;
+            TextMeasure.Draw(m_graphics, text, fontface, height, FontStyle.Regular, color, new RectangleF(Clamp(left), Clamp(top), (float)width, height));
+        }
+
+        /// <summary>
+        /// The screen box of Draw2dText's text, turned by rotationRadians (counter-clockwise on
+        /// screen) about the point. As the host does, the box is returned upside down: Y is its
+        /// bottom edge and Height is minus the text height.
+        /// </summary>
+        public Rectangle Measure2dText(string text, Point2d definitionPoint, bool middleJustified, double rotationRadians, int height, string fontFace)
+        {
+            double h = Math.Max(0, height);
+            double w = TextMeasure.Width(text, fontFace, h, FontStyle.Regular);
+            double left = middleJustified ? -w / 2 : 0.0;
+            double top = middleJustified ? -h / 2 : -h;
+            double cos = Math.Cos(rotationRadians);
+            double sin = Math.Sin(rotationRadians);
+            double minX = double.MaxValue, minY = double.MaxValue, maxX = double.MinValue, maxY = double.MinValue;
+            foreach (var corner in new[] { new PointF(0, 0), new PointF(1, 0), new PointF(1, 1), new PointF(0, 1) })
+            {
+                double x = left + corner.X * w;
+                double y = top + corner.Y * h;
+                // Screen Y points down, so a counter-clockwise turn on screen uses -angle.
+                double rx = definitionPoint.X + x * cos + y * sin;
+                double ry = definitionPoint.Y - x * sin + y * cos;
+                minX = Math.Min(minX, rx);
+                maxX = Math.Max(maxX, rx);
+                minY = Math.Min(minY, ry);
+                maxY = Math.Max(maxY, ry);
+            }
+            int x0 = (int)Math.Round(minX);
+            int y0 = (int)Math.Round(minY);
+            int x1 = (int)Math.Round(maxX);
+            int y1 = (int)Math.Round(maxY);
+            return new Rectangle(x0, y1, x1 - x0, -(y1 - y0));
+        }
+
+        public void DrawCurve(Curve curve, Color color, int thickness)
+        {
+            if (curve == null || curve.m_points.Count < 2 || !Visible(color) || thickness <= 0)
+            {
+                return;
+            }
+            var points = new PointF[curve.m_points.Count];
+            for (int i = 0; i < points.Length; i++)
+            {
+                points[i] = Project(curve.m_points[i]);
+            }
+            using (var pen = new Pen(color, thickness))
+            {
+                pen.LineJoin = LineJoin.Round;
+                m_graphics.DrawLines(pen, points);
+            }
+        }
+
+        /// <summary>
+        /// A filled triangle with its tip at tip, pointing along direction. It is screenSize
+        /// pixels long, or worldSize model units long when screenSize is 0.
+        /// </summary>
+        public void DrawArrowHead(Point3d tip, Vector3d direction, Color color, double screenSize, double worldSize)
+        {
+            Vector3d unit = direction;
+            if (!unit.Unitize() || !Visible(color))
+            {
+                return;
+            }
+            PointF tipScreen = Project(tip);
+            double dx;
+            double dy;
+            double length;
+            if (screenSize > 0)
+            {
+                PointF ahead = Project(tip + unit);
+                dx = ahead.X - tipScreen.X;
+                dy = ahead.Y - tipScreen.Y;
+                length = screenSize;
+            }
+            else
+            {
+                PointF back = Project(tip - unit * worldSize);
+                dx = tipScreen.X - back.X;
+                dy = tipScreen.Y - back.Y;
+                length = Math.Sqrt(dx * dx + dy * dy);
+            }
+            double norm = Math.Sqrt(dx * dx + dy * dy);
+            if (norm < 1e-9 || length < 1e-9)
+            {
+                return;
+            }
+            dx /= norm;
+            dy /= norm;
+            double halfWidth = length / 3.0;
+            double bx = tipScreen.X - dx * length;
+            double by = tipScreen.Y - dy * length;
+            var triangle = new[]
+            {
+                tipScreen,
+                new PointF(Clamp(bx - dy * halfWidth), Clamp(by + dx * halfWidth)),
+                new PointF(Clamp(bx + dy * halfWidth), Clamp(by - dx * halfWidth)),
+            };
+            using (var brush = new SolidBrush(color))
+            {
+                m_graphics.FillPolygon(brush, triangle);
+            }
+        }
+
+        /// <summary>
+        /// A filled circle (a square for the square styles) of the given radius, in model units
+        /// unless diameterIsInPixels, with a strokeWidth-pixel outline.
+        /// </summary>
+        public void DrawPoint(Point3d point, PointStyle style, Color strokeColor, Color fillColor, float radius, float strokeWidth, float secondarySize, float rotationRadians, bool diameterIsInPixels, bool autoScaleForDpi)
+        {
+            PointF center = Project(point);
+            double r = radius;
+            if (!diameterIsInPixels)
+            {
+                GetScreenRight(out var right);
+                PointF edge = Project(point + right * radius);
+                r = Math.Sqrt((edge.X - center.X) * (edge.X - center.X) + (edge.Y - center.Y) * (edge.Y - center.Y));
+            }
+            if (r <= 0)
+            {
+                return;
+            }
+            bool square = style == PointStyle.Square || style == PointStyle.ControlPoint;
+            using (var path = new GraphicsPath())
+            {
+                if (square)
+                {
+                    var corners = new PointF[4];
+                    for (int i = 0; i < 4; i++)
+                    {
+                        double a = rotationRadians + Math.PI / 4 + i * Math.PI / 2;
+                        double d = r * Math.Sqrt(2);
+                        corners[i] = new PointF(Clamp(center.X + d * Math.Cos(a)), Clamp(center.Y - d * Math.Sin(a)));
+                    }
+                    path.AddPolygon(corners);
+                }
+                else
+                {
+                    path.AddEllipse((float)(center.X - r), (float)(center.Y - r), (float)(2 * r), (float)(2 * r));
+                }
+                if (Visible(fillColor))
+                {
+                    using (var brush = new SolidBrush(fillColor))
+                    {
+                        m_graphics.FillPath(brush, path);
+                    }
+                }
+                if (Visible(strokeColor) && strokeWidth > 0)
+                {
+                    using (var pen = new Pen(strokeColor, strokeWidth))
+                    {
+                        m_graphics.DrawPath(pen, path);
+                    }
+                }
+            }
+        }
+
+        private void GetScreenRight(out Vector3d right)
+        {
+            m_viewport.GetCameraFrame(out _, out right, out _);
+        }
+
+        /// <summary>
+        /// Text drawn flat on screen at the projected plane origin, as many pixels high as the
+        /// height measured along the plane's Y axis projects to, aligned to the origin as asked.
+        /// </summary>
+        public void Draw3dText(string text, Color color, Plane textPlane, double height, string fontface, bool bold, bool italic, TextHorizontalAlignment horizontalAlignment, TextVerticalAlignment verticalAlignment)
+        {
+            if (string.IsNullOrEmpty(text) || height <= 0 || !Visible(color))
+            {
+                return;
+            }
+            Vector3d yAxis = textPlane.YAxis;
+            if (!yAxis.Unitize())
+            {
+                return;
+            }
+            PointF origin = Project(textPlane.Origin);
+            PointF top = Project(textPlane.Origin + yAxis * height);
+            double pixels = Math.Sqrt((top.X - origin.X) * (top.X - origin.X) + (top.Y - origin.Y) * (top.Y - origin.Y));
+            if (pixels < 0.5)
+            {
+                return;
+            }
+            var style = (bold ? FontStyle.Bold : FontStyle.Regular) | (italic ? FontStyle.Italic : FontStyle.Regular);
+            double width = TextMeasure.Width(text, fontface, pixels, style);
+            double left = origin.X;
+            if (horizontalAlignment == TextHorizontalAlignment.Center)
+            {
+                left -= width / 2;
+            }
+            else if (horizontalAlignment == TextHorizontalAlignment.Right)
+            {
+                left -= width;
+            }
+            double boxTop = origin.Y;
+            if (verticalAlignment == TextVerticalAlignment.Middle)
+            {
+                boxTop -= pixels / 2;
+            }
+            else if (verticalAlignment == TextVerticalAlignment.Bottom)
+            {
+                boxTop -= pixels;
+            }
+            TextMeasure.Draw(m_graphics, text, fontface, (float)pixels, style, color, new RectangleF(Clamp(left), Clamp(boxTop), (float)width, (float)pixels));
+        }
+    }
+}
