@@ -21,14 +21,13 @@ namespace Grasshopper
 
         /// <summary>
         /// What the host does when the editor is first opened: creates it (without showing it),
-        /// makes it the DocumentEditor and raises CanvasCreated with its canvas.
+        /// makes it the DocumentEditor and raises CanvasCreated with a new canvas.
         /// </summary>
         public static GH_DocumentEditor OpenEditor()
         {
-            var editor = new GH_DocumentEditor();
-            DocumentEditor = editor;
-            CanvasCreated?.Invoke(editor.Canvas);
-            return editor;
+            DocumentEditor = new GH_DocumentEditor();
+            CanvasCreated?.Invoke(new GH_Canvas());
+            return DocumentEditor;
         }
     }
 }

@@ -38,7 +38,7 @@ namespace Rhino.Geometry
             Location = location;
         }
 
-        public Point3d Location { get; set; }
+        public Point3d Location { get; }
 
         internal override IEnumerable<Point3d> BoundingPoints => new[] { Location };
     }
@@ -52,39 +52,21 @@ namespace Rhino.Geometry
         internal readonly List<Point3d> m_points;
         internal readonly List<double> m_params;
 
+        /// <summary>The vertices with their parameters spread evenly over the domain.</summary>
         internal Curve(IEnumerable<Point3d> points, Interval domain)
         {
-            m_points = points == null ? new List<Point3d>() : points.ToList();
-            m_params = EvenParameters(m_points.Count, domain);
+            m_points = points.ToList();
+            m_params = new List<double>();
+            for (int i = 0; i < m_points.Count; i++)
+            {
+                m_params.Add(m_points.Count == 1 ? domain.T0 : domain.T0 + domain.Length * i / (m_points.Count - 1));
+            }
         }
 
         internal Curve(List<Point3d> points, List<double> parameters)
         {
             m_points = points;
             m_params = parameters;
-        }
-
-        /// <summary>count parameters evenly over the domain (vertex indices when the domain is empty).</summary>
-        internal static List<double> EvenParameters(int count, Interval domain)
-        {
-            var result = new List<double>(count);
-            bool usable = domain.T1 > domain.T0;
-            for (int i = 0; i < count; i++)
-            {
-                if (!usable)
-                {
-                    result.Add(i);
-                }
-                else if (count == 1)
-                {
-                    result.Add(domain.T0);
-                }
-                else
-                {
-                    result.Add(domain.T0 + domain.Length * i / (count - 1));
-                }
-            }
-            return result;
         }
 
         internal override IEnumerable<Point3d> BoundingPoints => m_points;
@@ -106,27 +88,10 @@ namespace Rhino.Geometry
         /// <summary>The parameter interval; setting it re-parameterises the curve linearly.</summary>
         public Interval Domain
         {
-            get
-            {
-                if (m_params.Count == 0)
-                {
-                    return new Interval(0, 0);
-                }
-                return new Interval(m_params[0], m_params[m_params.Count - 1]);
-            }
+            get => new Interval(m_params[0], m_params[m_params.Count - 1]);
             set
             {
                 Interval old = Domain;
-                if (value.T1 <= value.T0 || m_params.Count == 0)
-                {
-                    return;
-                }
-                if (old.Length <= 0)
-                {
-                    m_params.Clear();
-                    m_params.AddRange(EvenParameters(m_points.Count, value));
-                    return;
-                }
                 for (int i = 0; i < m_params.Count; i++)
                 {
                     m_params[i] = value.T0 + (m_params[i] - old.T0) / old.Length * value.Length;
@@ -135,9 +100,9 @@ namespace Rhino.Geometry
             }
         }
 
-        public Point3d PointAtStart => m_points.Count == 0 ? Point3d.Unset : m_points[0];
+        public Point3d PointAtStart => m_points[0];
 
-        public Point3d PointAtEnd => m_points.Count == 0 ? Point3d.Unset : m_points[m_points.Count - 1];
+        public Point3d PointAtEnd => m_points[m_points.Count - 1];
 
         /// <summary>Unit direction of the first segment of non-zero length.</summary>
         public Vector3d TangentAtStart
@@ -177,11 +142,7 @@ namespace Rhino.Geometry
         public Point3d PointAt(double t)
         {
             int n = m_points.Count;
-            if (n == 0)
-            {
-                return Point3d.Unset;
-            }
-            if (n == 1 || t <= m_params[0])
+            if (t <= m_params[0])
             {
                 return m_points[0];
             }
@@ -190,13 +151,11 @@ namespace Rhino.Geometry
                 return m_points[n - 1];
             }
             int i = 0;
-            while (i < n - 2 && t > m_params[i + 1])
+            while (t > m_params[i + 1])
             {
                 i++;
             }
-            double width = m_params[i + 1] - m_params[i];
-            double frac = width > 0 ? (t - m_params[i]) / width : 0.0;
-            return Point3d.Lerp(m_points[i], m_points[i + 1], frac);
+            return Point3d.Lerp(m_points[i], m_points[i + 1], (t - m_params[i]) / (m_params[i + 1] - m_params[i]));
         }
 
         public Curve[] Split(double t)
@@ -206,7 +165,8 @@ namespace Rhino.Geometry
 
         /// <summary>
         /// Cuts the curve at the parameters strictly inside its domain (sorted, duplicates
-        /// dropped) and returns the pieces in order; with no such parameter, an empty array.
+        /// dropped) and returns the pieces in order as polyline curves; with no such parameter,
+        /// an empty array.
         /// </summary>
         public Curve[] Split(IEnumerable<double> t)
         {
@@ -246,13 +206,10 @@ namespace Rhino.Geometry
                 }
                 points.Add(PointAt(b));
                 parameters.Add(b);
-                pieces[k] = MakePiece(points, parameters);
+                pieces[k] = new PolylineCurve(points, parameters);
             }
             return pieces;
         }
-
-        /// <summary>A curve of the same kind made from these vertices and parameters.</summary>
-        internal abstract Curve MakePiece(List<Point3d> points, List<double> parameters);
 
         /// <summary>The vertices as a polyline.</summary>
         public virtual bool TryGetPolyline(out Polyline polyline)
@@ -291,10 +248,6 @@ namespace Rhino.Geometry
         /// </summary>
         public double[] DivideByLength(double segmentLength, bool includeEnds)
         {
-            if (m_points.Count == 0 || segmentLength <= 0)
-            {
-                return new double[0];
-            }
             double[] cumulative = CumulativeLengths();
             double total = cumulative[cumulative.Length - 1];
             Interval domain = Domain;
@@ -308,7 +261,7 @@ namespace Rhino.Geometry
             {
                 result.Add(ParameterAtLength(cumulative, k * segmentLength));
             }
-            if (includeEnds && total > 0)
+            if (includeEnds)
             {
                 result.Add(domain.T1);
             }
@@ -322,23 +275,13 @@ namespace Rhino.Geometry
         public bool MakeClosed(double tolerance)
         {
             int n = m_points.Count;
-            if (n < 2)
-            {
-                return false;
-            }
-            double gap = PointAtStart.DistanceTo(PointAtEnd);
-            if (gap == 0)
-            {
-                return true;
-            }
-            if (gap <= tolerance)
+            if (PointAtStart.DistanceTo(PointAtEnd) <= tolerance)
             {
                 m_points[n - 1] = m_points[0];
                 return true;
             }
-            double step = (m_params[n - 1] - m_params[0]) / (n - 1);
             m_points.Add(m_points[0]);
-            m_params.Add(m_params[n - 1] + (step > 0 ? step : 1.0));
+            m_params.Add(m_params[n - 1] + (m_params[n - 1] - m_params[0]) / (n - 1));
             return true;
         }
 
@@ -348,8 +291,7 @@ namespace Rhino.Geometry
         /// </summary>
         public static Curve[] JoinCurves(IEnumerable<Curve> inputCurves)
         {
-            var pending = inputCurves.Where(c => c != null && c.m_points.Count > 0)
-                .Select(c => new List<Point3d>(c.m_points)).ToList();
+            var pending = inputCurves.Select(c => new List<Point3d>(c.m_points)).ToList();
             var result = new List<Curve>();
             while (pending.Count > 0)
             {
@@ -408,23 +350,12 @@ namespace Rhino.Geometry
         private double[] VertexFractions()
         {
             double[] cumulative = CumulativeLengths();
-            double total = cumulative.Length == 0 ? 0 : cumulative[cumulative.Length - 1];
-            var fractions = new double[m_points.Count];
-            for (int i = 0; i < fractions.Length; i++)
-            {
-                fractions[i] = total > 0 ? cumulative[i] / total : (fractions.Length > 1 ? (double)i / (fractions.Length - 1) : 0.0);
-            }
-            return fractions;
+            return cumulative.Select(l => l / cumulative[cumulative.Length - 1]).ToArray();
         }
 
         private Point3d PointAtFraction(double[] cumulative, double fraction)
         {
-            double total = cumulative[cumulative.Length - 1];
-            if (total <= 0)
-            {
-                return PointAt(Domain.T0 + fraction * Domain.Length);
-            }
-            return PointAt(ParameterAtLength(cumulative, fraction * total));
+            return PointAt(ParameterAtLength(cumulative, fraction * cumulative[cumulative.Length - 1]));
         }
 
         /// <summary>
@@ -434,10 +365,6 @@ namespace Rhino.Geometry
         /// </summary>
         public static Curve[] CreateTweenCurves(Curve curve0, Curve curve1, int numCurves, double tolerance)
         {
-            if (curve0 == null || curve1 == null || numCurves < 1 || curve0.m_points.Count == 0 || curve1.m_points.Count == 0)
-            {
-                return new Curve[0];
-            }
             List<Point3d> a;
             List<Point3d> b;
             if (curve0.m_points.Count == curve1.m_points.Count)
@@ -479,24 +406,19 @@ namespace Rhino.Geometry
     /// <summary>A polyline as a curve; by default its parameter is the vertex index.</summary>
     public class PolylineCurve : Curve
     {
-        public PolylineCurve(Polyline polyline)
-            : this((IEnumerable<Point3d>)polyline)
+        public PolylineCurve(IEnumerable<Point3d> points)
+            : this(points.ToList())
         {
         }
 
-        public PolylineCurve(IEnumerable<Point3d> points)
-            : base(points, new Interval(0, 0))
+        private PolylineCurve(List<Point3d> points)
+            : base(points, new Interval(0, points.Count - 1))
         {
         }
 
         internal PolylineCurve(List<Point3d> points, List<double> parameters)
             : base(points, parameters)
         {
-        }
-
-        internal override Curve MakePiece(List<Point3d> points, List<double> parameters)
-        {
-            return new PolylineCurve(points, parameters);
         }
     }
 
@@ -507,21 +429,6 @@ namespace Rhino.Geometry
             : base(new[] { from, to }, new Interval(0, from.DistanceTo(to)))
         {
         }
-
-        public LineCurve(Line line)
-            : this(line.From, line.To)
-        {
-        }
-
-        internal LineCurve(List<Point3d> points, List<double> parameters)
-            : base(points, parameters)
-        {
-        }
-
-        internal override Curve MakePiece(List<Point3d> points, List<double> parameters)
-        {
-            return new LineCurve(points, parameters);
-        }
     }
 
     /// <summary>Only the degree-1 case exists here: a straight curve from a line.</summary>
@@ -530,16 +437,6 @@ namespace Rhino.Geometry
         internal NurbsCurve(Line line)
             : base(new[] { line.From, line.To }, new Interval(0, line.Length))
         {
-        }
-
-        internal NurbsCurve(List<Point3d> points, List<double> parameters)
-            : base(points, parameters)
-        {
-        }
-
-        internal override Curve MakePiece(List<Point3d> points, List<double> parameters)
-        {
-            return new NurbsCurve(points, parameters);
         }
     }
 
@@ -554,16 +451,6 @@ namespace Rhino.Geometry
         {
         }
 
-        internal ArcCurve(List<Point3d> points, List<double> parameters)
-            : base(points, parameters)
-        {
-        }
-
-        internal override Curve MakePiece(List<Point3d> points, List<double> parameters)
-        {
-            return new ArcCurve(points, parameters);
-        }
-
         /// <summary>An arc is not a polyline.</summary>
         public override bool TryGetPolyline(out Polyline polyline)
         {
@@ -574,11 +461,6 @@ namespace Rhino.Geometry
 
     public enum SilhouetteType
     {
-        None,
-        Projecting,
-        TangentProjects,
-        Tangent,
-        Crease,
         Boundary,
     }
 
@@ -597,11 +479,7 @@ namespace Rhino.Geometry
 
         public static Silhouette[] Compute(GeometryBase geometry, SilhouetteType silhouetteType, DocObjects.ViewportInfo viewport, double tolerance, double angleToleranceRadians)
         {
-            if (geometry == null)
-            {
-                return new Silhouette[0];
-            }
-            return geometry.Edges.Select(line => new Silhouette(new LineCurve(line))).ToArray();
+            return geometry.Edges.Select(line => new Silhouette(new LineCurve(line.From, line.To))).ToArray();
         }
     }
 }

@@ -14,10 +14,6 @@ namespace Rhino.Display
 {
     public enum PointStyle
     {
-        Simple,
-        ControlPoint,
-        RoundControlPoint,
-        Square,
         RoundSimple,
     }
 
@@ -55,21 +51,15 @@ namespace Rhino.Display
                 return;
             }
             m_drawing = true;
-            try
+            using (var graphics = Graphics.FromImage(m_bitmap))
             {
-                using (var graphics = Graphics.FromImage(m_bitmap))
-                {
-                    graphics.SmoothingMode = SmoothingMode.AntiAlias;
-                    graphics.TextRenderingHint = TextRenderingHint.AntiAlias;
-                    graphics.Clear(Background);
-                    var args = new DrawEventArgs(new DisplayPipeline(graphics, ActiveViewport), ActiveViewport);
-                    DisplayConduit.DrawAllForeground(args);
-                }
+                graphics.SmoothingMode = SmoothingMode.AntiAlias;
+                graphics.TextRenderingHint = TextRenderingHint.AntiAlias;
+                graphics.Clear(Background);
+                var args = new DrawEventArgs(new DisplayPipeline(graphics, ActiveViewport), ActiveViewport);
+                DisplayConduit.DrawAllForeground(args);
             }
-            finally
-            {
-                m_drawing = false;
-            }
+            m_drawing = false;
         }
 
         /// <summary>A copy of the view's bitmap as last drawn.</summary>
@@ -109,35 +99,21 @@ namespace Rhino.Display
 
         public double Camera35mmLensLength { get; set; }
 
-        /// <summary>Moves the camera; with updateTargetLocation the target moves along, keeping the direction.</summary>
+        /// <summary>Moves the camera; the target stays.</summary>
         public void SetCameraLocation(Point3d cameraLocation, bool updateTargetLocation)
         {
-            Vector3d direction = CameraDirection;
             m_location = cameraLocation;
-            if (updateTargetLocation)
-            {
-                m_target = cameraLocation + direction;
-            }
         }
 
-        /// <summary>Moves the target; with updateCameraLocation the camera moves along, keeping the direction.</summary>
+        /// <summary>Moves the target; the camera stays.</summary>
         public void SetCameraTarget(Point3d targetLocation, bool updateCameraLocation)
         {
-            Vector3d direction = CameraDirection;
             m_target = targetLocation;
-            if (updateCameraLocation)
-            {
-                m_location = targetLocation - direction;
-            }
         }
 
-        /// <summary>Keeps the camera where it is and puts the target at location + direction (a zero direction is ignored).</summary>
+        /// <summary>Keeps the camera where it is and puts the target at location + direction.</summary>
         public void SetCameraDirection(Vector3d cameraDirection, bool updateTargetLocation)
         {
-            if (cameraDirection.Length <= 0)
-            {
-                return;
-            }
             m_target = m_location + cameraDirection;
         }
 
@@ -145,14 +121,11 @@ namespace Rhino.Display
         internal void GetCameraFrame(out Vector3d direction, out Vector3d right, out Vector3d up)
         {
             direction = CameraDirection;
-            if (!direction.Unitize())
-            {
-                direction = -Vector3d.ZAxis;
-            }
+            direction.Unitize();
             right = Vector3d.CrossProduct(direction, CameraUp);
             if (!right.Unitize())
             {
-                // The up vector is missing or along the view: fall back to a world axis.
+                // The up vector is along the view: fall back to a world axis.
                 right = Vector3d.CrossProduct(direction, Vector3d.ZAxis);
                 if (!right.Unitize())
                 {
@@ -174,10 +147,6 @@ namespace Rhino.Display
             double x = Vector3d.Dot(v, right);
             double y = Vector3d.Dot(v, up);
             double z = Vector3d.Dot(v, direction);
-            if (Math.Abs(z) < 1e-12)
-            {
-                z = z < 0 ? -1e-12 : 1e-12;
-            }
             Rectangle bounds = m_view.Bounds;
             double scale = bounds.Width * Camera35mmLensLength / 36.0;
             return new Point2d(bounds.Width / 2.0 + scale * x / z, bounds.Height / 2.0 - scale * y / z);
@@ -270,17 +239,8 @@ namespace Rhino.Display
             m_viewport = viewport;
         }
 
-        private static bool Visible(Color color)
-        {
-            return !color.IsEmpty && color.A > 0;
-        }
-
         private static float Clamp(double value)
         {
-            if (double.IsNaN(value))
-            {
-                return 0f;
-            }
             return (float)Math.Max(-MaxCoordinate, Math.Min(MaxCoordinate, value));
         }
 
@@ -292,10 +252,6 @@ namespace Rhino.Display
 
         public void Draw2dLine(System.Drawing.Point from, System.Drawing.Point to, Color color, float thickness)
         {
-            if (!Visible(color) || thickness <= 0)
-            {
-                return;
-            }
             using (var pen = new Pen(color, thickness))
             {
                 m_graphics.DrawLine(pen, from, to);
@@ -303,28 +259,16 @@ namespace Rhino.Display
         }
 
         /// <summary>
-        /// Fills then strokes the rectangle; an empty or transparent colour draws nothing, and so
-        /// does a rectangle whose width or height is not positive.
+        /// Fills then strokes the rectangle; a transparent colour draws nothing, and so does a
+        /// rectangle of negative height.
         /// </summary>
         public void Draw2dRectangle(Rectangle rectangle, Color strokeColor, int thickness, Color fillColor)
         {
-            if (rectangle.Width <= 0 || rectangle.Height <= 0)
+            using (var brush = new SolidBrush(fillColor))
+            using (var pen = new Pen(strokeColor, thickness))
             {
-                return;
-            }
-            if (Visible(fillColor))
-            {
-                using (var brush = new SolidBrush(fillColor))
-                {
-                    m_graphics.FillRectangle(brush, rectangle);
-                }
-            }
-            if (Visible(strokeColor) && thickness > 0)
-            {
-                using (var pen = new Pen(strokeColor, thickness))
-                {
-                    m_graphics.DrawRectangle(pen, rectangle);
-                }
+                m_graphics.FillRectangle(brush, rectangle);
+                m_graphics.DrawRectangle(pen, rectangle);
             }
         }
 
@@ -334,55 +278,34 @@ namespace Rhino.Display
         /// </summary>
         public void Draw2dText(string text, Color color, Point2d screenCoordinate, bool middleJustified, int height, string fontface)
         {
-            if (string.IsNullOrEmpty(text) || height <= 0 || !Visible(color))
+            if (height <= 0)
             {
                 return;
             }
-            double width = TextMeasure.Width(text, fontface, height, FontStyle.Regular);
+            double width = TextMeasure.Width(text, fontface, height);
             double left = middleJustified ? screenCoordinate.X - width / 2 : screenCoordinate.X;
             double top = middleJustified ? screenCoordinate.Y - height / 2.0 : screenCoordinate.Y - height;
-            TextMeasure.Draw(m_graphics, text, fontface, height, FontStyle.Regular, color, new RectangleF(Clamp(left), Clamp(top), (float)width, height));
+            TextMeasure.Draw(m_graphics, text, fontface, height, color, new RectangleF(Clamp(left), Clamp(top), (float)width, height));
         }
 
         /// <summary>
-        /// The screen box of Draw2dText's text, turned by rotationRadians (counter-clockwise on
-        /// screen) about the point. As the host does, the box is returned upside down: Y is its
-        /// bottom edge and Height is minus the text height.
+        /// The screen box of Draw2dText's text (rotationRadians is not used). As the host does, the
+        /// box is returned upside down: Y is its bottom edge and Height is minus the text height.
         /// </summary>
         public Rectangle Measure2dText(string text, Point2d definitionPoint, bool middleJustified, double rotationRadians, int height, string fontFace)
         {
-            double h = Math.Max(0, height);
-            double w = TextMeasure.Width(text, fontFace, h, FontStyle.Regular);
-            double left = middleJustified ? -w / 2 : 0.0;
-            double top = middleJustified ? -h / 2 : -h;
-            double cos = Math.Cos(rotationRadians);
-            double sin = Math.Sin(rotationRadians);
-            double minX = double.MaxValue, minY = double.MaxValue, maxX = double.MinValue, maxY = double.MinValue;
-            foreach (var corner in new[] { new PointF(0, 0), new PointF(1, 0), new PointF(1, 1), new PointF(0, 1) })
-            {
-                double x = left + corner.X * w;
-                double y = top + corner.Y * h;
-                // Screen Y points down, so a counter-clockwise turn on screen uses -angle.
-                double rx = definitionPoint.X + x * cos + y * sin;
-                double ry = definitionPoint.Y - x * sin + y * cos;
-                minX = Math.Min(minX, rx);
-                maxX = Math.Max(maxX, rx);
-                minY = Math.Min(minY, ry);
-                maxY = Math.Max(maxY, ry);
-            }
-            int x0 = (int)Math.Round(minX);
-            int y0 = (int)Math.Round(minY);
-            int x1 = (int)Math.Round(maxX);
-            int y1 = (int)Math.Round(maxY);
+            double width = TextMeasure.Width(text, fontFace, height);
+            double left = middleJustified ? -width / 2 : 0.0;
+            double top = middleJustified ? -height / 2.0 : -height;
+            int x0 = (int)Math.Round(definitionPoint.X + left);
+            int y0 = (int)Math.Round(definitionPoint.Y + top);
+            int x1 = (int)Math.Round(definitionPoint.X + (left + width));
+            int y1 = (int)Math.Round(definitionPoint.Y + (top + height));
             return new Rectangle(x0, y1, x1 - x0, -(y1 - y0));
         }
 
         public void DrawCurve(Curve curve, Color color, int thickness)
         {
-            if (curve == null || curve.m_points.Count < 2 || !Visible(color) || thickness <= 0)
-            {
-                return;
-            }
             var points = new PointF[curve.m_points.Count];
             for (int i = 0; i < points.Length; i++)
             {
@@ -396,49 +319,23 @@ namespace Rhino.Display
         }
 
         /// <summary>
-        /// A filled triangle with its tip at tip, pointing along direction. It is screenSize
-        /// pixels long, or worldSize model units long when screenSize is 0.
+        /// A filled triangle with its tip at tip, pointing along direction, worldSize model units
+        /// long (screenSize is not used).
         /// </summary>
         public void DrawArrowHead(Point3d tip, Vector3d direction, Color color, double screenSize, double worldSize)
         {
             Vector3d unit = direction;
-            if (!unit.Unitize() || !Visible(color))
-            {
-                return;
-            }
+            unit.Unitize();
             PointF tipScreen = Project(tip);
-            double dx;
-            double dy;
-            double length;
-            if (screenSize > 0)
-            {
-                PointF ahead = Project(tip + unit);
-                dx = ahead.X - tipScreen.X;
-                dy = ahead.Y - tipScreen.Y;
-                length = screenSize;
-            }
-            else
-            {
-                PointF back = Project(tip - unit * worldSize);
-                dx = tipScreen.X - back.X;
-                dy = tipScreen.Y - back.Y;
-                length = Math.Sqrt(dx * dx + dy * dy);
-            }
-            double norm = Math.Sqrt(dx * dx + dy * dy);
-            if (norm < 1e-9 || length < 1e-9)
-            {
-                return;
-            }
-            dx /= norm;
-            dy /= norm;
-            double halfWidth = length / 3.0;
-            double bx = tipScreen.X - dx * length;
-            double by = tipScreen.Y - dy * length;
+            PointF back = Project(tip - unit * worldSize);
+            // The base is as wide as two thirds of the on-screen length.
+            double dx = (tipScreen.X - back.X) / 3.0;
+            double dy = (tipScreen.Y - back.Y) / 3.0;
             var triangle = new[]
             {
                 tipScreen,
-                new PointF(Clamp(bx - dy * halfWidth), Clamp(by + dx * halfWidth)),
-                new PointF(Clamp(bx + dy * halfWidth), Clamp(by - dx * halfWidth)),
+                new PointF(Clamp(back.X - dy), Clamp(back.Y + dx)),
+                new PointF(Clamp(back.X + dy), Clamp(back.Y - dx)),
             };
             using (var brush = new SolidBrush(color))
             {
@@ -447,106 +344,39 @@ namespace Rhino.Display
         }
 
         /// <summary>
-        /// A filled circle (a square for the square styles) of the given radius, in model units
-        /// unless diameterIsInPixels, with a strokeWidth-pixel outline.
+        /// A filled circle of the given radius in model units, with a strokeWidth-pixel outline.
         /// </summary>
         public void DrawPoint(Point3d point, PointStyle style, Color strokeColor, Color fillColor, float radius, float strokeWidth, float secondarySize, float rotationRadians, bool diameterIsInPixels, bool autoScaleForDpi)
         {
             PointF center = Project(point);
-            double r = radius;
-            if (!diameterIsInPixels)
-            {
-                GetScreenRight(out var right);
-                PointF edge = Project(point + right * radius);
-                r = Math.Sqrt((edge.X - center.X) * (edge.X - center.X) + (edge.Y - center.Y) * (edge.Y - center.Y));
-            }
-            if (r <= 0)
-            {
-                return;
-            }
-            bool square = style == PointStyle.Square || style == PointStyle.ControlPoint;
+            m_viewport.GetCameraFrame(out _, out var right, out _);
+            PointF edge = Project(point + right * radius);
+            double r = Math.Sqrt((edge.X - center.X) * (edge.X - center.X) + (edge.Y - center.Y) * (edge.Y - center.Y));
             using (var path = new GraphicsPath())
+            using (var brush = new SolidBrush(fillColor))
+            using (var pen = new Pen(strokeColor, strokeWidth))
             {
-                if (square)
-                {
-                    var corners = new PointF[4];
-                    for (int i = 0; i < 4; i++)
-                    {
-                        double a = rotationRadians + Math.PI / 4 + i * Math.PI / 2;
-                        double d = r * Math.Sqrt(2);
-                        corners[i] = new PointF(Clamp(center.X + d * Math.Cos(a)), Clamp(center.Y - d * Math.Sin(a)));
-                    }
-                    path.AddPolygon(corners);
-                }
-                else
-                {
-                    path.AddEllipse((float)(center.X - r), (float)(center.Y - r), (float)(2 * r), (float)(2 * r));
-                }
-                if (Visible(fillColor))
-                {
-                    using (var brush = new SolidBrush(fillColor))
-                    {
-                        m_graphics.FillPath(brush, path);
-                    }
-                }
-                if (Visible(strokeColor) && strokeWidth > 0)
-                {
-                    using (var pen = new Pen(strokeColor, strokeWidth))
-                    {
-                        m_graphics.DrawPath(pen, path);
-                    }
-                }
+                path.AddEllipse((float)(center.X - r), (float)(center.Y - r), (float)(2 * r), (float)(2 * r));
+                m_graphics.FillPath(brush, path);
+                m_graphics.DrawPath(pen, path);
             }
-        }
-
-        private void GetScreenRight(out Vector3d right)
-        {
-            m_viewport.GetCameraFrame(out _, out right, out _);
         }
 
         /// <summary>
-        /// Text drawn flat on screen at the projected plane origin, as many pixels high as the
-        /// height measured along the plane's Y axis projects to, aligned to the origin as asked.
+        /// Text drawn flat on screen, centred on the projected plane origin, as many pixels high as
+        /// the height measured along the plane's Y axis projects to; under half a pixel draws nothing.
         /// </summary>
         public void Draw3dText(string text, Color color, Plane textPlane, double height, string fontface, bool bold, bool italic, TextHorizontalAlignment horizontalAlignment, TextVerticalAlignment verticalAlignment)
         {
-            if (string.IsNullOrEmpty(text) || height <= 0 || !Visible(color))
-            {
-                return;
-            }
-            Vector3d yAxis = textPlane.YAxis;
-            if (!yAxis.Unitize())
-            {
-                return;
-            }
             PointF origin = Project(textPlane.Origin);
-            PointF top = Project(textPlane.Origin + yAxis * height);
+            PointF top = Project(textPlane.Origin + textPlane.YAxis * height);
             double pixels = Math.Sqrt((top.X - origin.X) * (top.X - origin.X) + (top.Y - origin.Y) * (top.Y - origin.Y));
             if (pixels < 0.5)
             {
                 return;
             }
-            var style = (bold ? FontStyle.Bold : FontStyle.Regular) | (italic ? FontStyle.Italic : FontStyle.Regular);
-            double width = TextMeasure.Width(text, fontface, pixels, style);
-            double left = origin.X;
-            if (horizontalAlignment == TextHorizontalAlignment.Center)
-            {
-                left -= width / 2;
-            }
-            else if (horizontalAlignment == TextHorizontalAlignment.Right)
-            {
-                left -= width;
-            }
-            double boxTop = origin.Y;
-            if (verticalAlignment == TextVerticalAlignment.Middle)
-            {
-                boxTop -= pixels / 2;
-            }
-            else if (verticalAlignment == TextVerticalAlignment.Bottom)
-            {
-                boxTop -= pixels;
-            }
-            TextMeasure.Draw(m_graphics, text, fontface, (float)pixels, style, color, new RectangleF(Clamp(left), Clamp(boxTop), (float)width, (float)pixels));
+            double width = TextMeasure.Width(text, fontface, pixels);
+            TextMeasure.Draw(m_graphics, text, fontface, (float)pixels, color, new RectangleF(Clamp(origin.X - width / 2), Clamp(origin.Y - pixels / 2), (float)width, (float)pixels));
         }
     }
 }

@@ -2,8 +2,6 @@
 // views, and snapshots of a viewport's camera.
 
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.Linq;
 using Rhino.Display;
 using Rhino.DocObjects.Tables;
@@ -38,32 +36,22 @@ namespace Rhino
 
 namespace Rhino.DocObjects.Tables
 {
-    public class ViewTable : IEnumerable<RhinoView>
+    public class ViewTable
     {
-        private readonly List<RhinoView> m_views;
+        private readonly RhinoView[] m_views;
 
-        internal ViewTable(IEnumerable<RhinoView> views)
+        internal ViewTable(RhinoView[] views)
         {
-            m_views = views.ToList();
-            ActiveView = m_views.FirstOrDefault();
+            m_views = views;
+            ActiveView = views[0];
         }
 
-        public RhinoView ActiveView { get; set; }
+        public RhinoView ActiveView { get; }
 
         /// <summary>The view whose viewport has this name (ignoring case), or null.</summary>
         public RhinoView Find(string mainViewportName, bool compareViewportNames)
         {
             return m_views.FirstOrDefault(v => string.Equals(v.ActiveViewport.Name, mainViewportName, StringComparison.OrdinalIgnoreCase));
-        }
-
-        public IEnumerator<RhinoView> GetEnumerator()
-        {
-            return m_views.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
         }
     }
 }
@@ -75,21 +63,13 @@ namespace Rhino.DocObjects
     {
         public ViewportInfo(RhinoViewport rhinoViewport)
         {
-            rhinoViewport.GetCameraFrame(out var direction, out var right, out var up);
+            rhinoViewport.GetCameraFrame(out _, out var right, out var up);
             CameraLocation = rhinoViewport.CameraLocation;
-            CameraDirection = direction;
-            CameraUp = up;
             CameraX = right;
             CameraY = up;
         }
 
         public Point3d CameraLocation { get; }
-
-        /// <summary>Unit vector from the camera towards its target.</summary>
-        public Vector3d CameraDirection { get; }
-
-        /// <summary>Unit up vector square to the direction.</summary>
-        public Vector3d CameraUp { get; }
 
         /// <summary>Unit vector pointing right on screen.</summary>
         public Vector3d CameraX { get; }

@@ -11,9 +11,6 @@ namespace Rhino.Geometry
     {
         /// <summary>The number that marks an unset coordinate.</summary>
         internal const double Value = -1.23432101234321e+308;
-
-        /// <summary>Smallest length treated as non-zero.</summary>
-        internal const double ZeroTolerance = 1e-12;
     }
 
     public struct Point3d
@@ -25,9 +22,9 @@ namespace Rhino.Geometry
             Z = z;
         }
 
-        public double X { get; set; }
-        public double Y { get; set; }
-        public double Z { get; set; }
+        public double X { get; }
+        public double Y { get; }
+        public double Z { get; }
 
         public static Point3d Unset => new Point3d(Geometry.Unset.Value, Geometry.Unset.Value, Geometry.Unset.Value);
 
@@ -59,11 +56,6 @@ namespace Rhino.Geometry
         public static Point3d operator /(Point3d p, double d)
         {
             return new Point3d(p.X / d, p.Y / d, p.Z / d);
-        }
-
-        public static Point3d operator *(Point3d p, double d)
-        {
-            return new Point3d(p.X * d, p.Y * d, p.Z * d);
         }
 
         public static bool operator ==(Point3d a, Point3d b)
@@ -111,8 +103,8 @@ namespace Rhino.Geometry
             Y = point.Y;
         }
 
-        public double X { get; set; }
-        public double Y { get; set; }
+        public double X { get; }
+        public double Y { get; }
 
         public static Point2d operator +(Point2d a, Point2d b)
         {
@@ -136,14 +128,12 @@ namespace Rhino.Geometry
 
         public Vector3d(Vector3d other)
         {
-            X = other.X;
-            Y = other.Y;
-            Z = other.Z;
+            this = other;
         }
 
-        public double X { get; set; }
-        public double Y { get; set; }
-        public double Z { get; set; }
+        public double X { get; private set; }
+        public double Y { get; private set; }
+        public double Z { get; private set; }
 
         public static Vector3d XAxis => new Vector3d(1, 0, 0);
         public static Vector3d YAxis => new Vector3d(0, 1, 0);
@@ -152,13 +142,11 @@ namespace Rhino.Geometry
 
         public double Length => Math.Sqrt(X * X + Y * Y + Z * Z);
 
-        internal bool IsUnset => X == Geometry.Unset.Value || Y == Geometry.Unset.Value || Z == Geometry.Unset.Value;
-
-        /// <summary>Scales the vector to length 1; false (and unchanged) for a zero or unset vector.</summary>
+        /// <summary>Scales the vector to length 1; false (and unchanged) for a zero vector.</summary>
         public bool Unitize()
         {
             double length = Length;
-            if (IsUnset || length <= Geometry.Unset.ZeroTolerance)
+            if (length == 0)
             {
                 return false;
             }
@@ -194,16 +182,10 @@ namespace Rhino.Geometry
             return true;
         }
 
-        /// <summary>Angle in radians between two vectors, 0 to pi; unset when either is zero.</summary>
+        /// <summary>Angle in radians between two vectors, 0 to pi.</summary>
         public static double VectorAngle(Vector3d a, Vector3d b)
         {
-            double la = a.Length;
-            double lb = b.Length;
-            if (la <= Geometry.Unset.ZeroTolerance || lb <= Geometry.Unset.ZeroTolerance)
-            {
-                return Geometry.Unset.Value;
-            }
-            double cos = Dot(a, b) / (la * lb);
+            double cos = Dot(a, b) / (a.Length * b.Length);
             return Math.Acos(Math.Max(-1.0, Math.Min(1.0, cos)));
         }
 
@@ -236,16 +218,6 @@ namespace Rhino.Geometry
         {
             return new Vector3d(v.X * d, v.Y * d, v.Z * d);
         }
-
-        public static Vector3d operator *(double d, Vector3d v)
-        {
-            return v * d;
-        }
-
-        public override string ToString()
-        {
-            return FormattableString.Invariant($"{X},{Y},{Z}");
-        }
     }
 
     public struct Interval
@@ -256,20 +228,13 @@ namespace Rhino.Geometry
             T1 = t1;
         }
 
-        public double T0 { get; set; }
-        public double T1 { get; set; }
-        public double Min => Math.Min(T0, T1);
-        public double Max => Math.Max(T0, T1);
+        public double T0 { get; }
+        public double T1 { get; }
 
         /// <summary>T1 - T0, negative for a decreasing interval.</summary>
         public double Length => T1 - T0;
 
         internal double Mid => (T0 + T1) / 2.0;
-
-        public override string ToString()
-        {
-            return FormattableString.Invariant($"{T0},{T1}");
-        }
     }
 
     public struct Plane
@@ -277,7 +242,7 @@ namespace Rhino.Geometry
         /// <summary>
         /// A plane through origin whose X axis runs along xDirection and whose Y axis is yDirection
         /// made perpendicular to it (Gram-Schmidt); the Z axis is X cross Y. Parallel or zero
-        /// directions give zero axes.
+        /// directions span no plane and give zero axes.
         /// </summary>
         public Plane(Point3d origin, Vector3d xDirection, Vector3d yDirection)
         {
@@ -286,13 +251,11 @@ namespace Rhino.Geometry
             Vector3d y = yDirection;
             if (!x.Unitize())
             {
-                XAxis = YAxis = ZAxis = new Vector3d(0, 0, 0);
                 return;
             }
             y = y - x * Vector3d.Dot(x, y);
             if (!y.Unitize())
             {
-                XAxis = YAxis = ZAxis = new Vector3d(0, 0, 0);
                 return;
             }
             XAxis = x;
@@ -308,17 +271,13 @@ namespace Rhino.Geometry
 
         public Plane(Plane other)
         {
-            Origin = other.Origin;
-            XAxis = other.XAxis;
-            YAxis = other.YAxis;
-            ZAxis = other.ZAxis;
+            this = other;
         }
 
         public Point3d Origin { get; set; }
         public Vector3d XAxis { get; private set; }
         public Vector3d YAxis { get; private set; }
         public Vector3d ZAxis { get; private set; }
-        public Vector3d Normal => ZAxis;
 
         public static Plane WorldXY => new Plane(new Point3d(0, 0, 0), Vector3d.XAxis, Vector3d.YAxis);
 
@@ -347,11 +306,6 @@ namespace Rhino.Geometry
         {
             return Origin + XAxis * u + YAxis * v;
         }
-
-        internal Point3d PointAt(double u, double v, double w)
-        {
-            return Origin + XAxis * u + YAxis * v + ZAxis * w;
-        }
     }
 
     public struct Line
@@ -378,8 +332,8 @@ namespace Rhino.Geometry
             To = start + d * length;
         }
 
-        public Point3d From { get; set; }
-        public Point3d To { get; set; }
+        public Point3d From { get; }
+        public Point3d To { get; }
         public Vector3d Direction => To - From;
         public double Length => From.DistanceTo(To);
 
@@ -390,25 +344,11 @@ namespace Rhino.Geometry
             return Point3d.Lerp(From, To, t);
         }
 
-        internal double ClosestParameter(Point3d point)
-        {
-            Vector3d d = Direction;
-            double dd = Vector3d.Dot(d, d);
-            if (dd <= Geometry.Unset.ZeroTolerance)
-            {
-                return 0.0;
-            }
-            return Vector3d.Dot(point - From, d) / dd;
-        }
-
+        /// <summary>The closest point on the infinite line.</summary>
         public Point3d ClosestPoint(Point3d testPoint, bool limitToFiniteSegment)
         {
-            double t = ClosestParameter(testPoint);
-            if (limitToFiniteSegment)
-            {
-                t = Math.Max(0.0, Math.Min(1.0, t));
-            }
-            return PointAt(t);
+            Vector3d d = Direction;
+            return PointAt(Vector3d.Dot(testPoint - From, d) / Vector3d.Dot(d, d));
         }
 
         public NurbsCurve ToNurbsCurve()
@@ -448,17 +388,11 @@ namespace Rhino.Geometry
         {
         }
 
-        internal bool IsClosed => Count > 2 && this[0] == this[Count - 1];
-
         /// <summary>The segments between consecutive vertices (empty for fewer than two).</summary>
         public Line[] GetSegments()
         {
-            if (Count < 2)
-            {
-                return new Line[0];
-            }
-            var lines = new Line[Count - 1];
-            for (int i = 0; i < Count - 1; i++)
+            var lines = new Line[Math.Max(0, Count - 1)];
+            for (int i = 0; i < lines.Length; i++)
             {
                 lines[i] = new Line(this[i], this[i + 1]);
             }
@@ -468,11 +402,7 @@ namespace Rhino.Geometry
         /// <summary>Average of the vertices, counting the closing vertex of a closed polyline once.</summary>
         public Point3d CenterPoint()
         {
-            int n = IsClosed ? Count - 1 : Count;
-            if (n < 1)
-            {
-                return Point3d.Unset;
-            }
+            int n = Count > 2 && this[0] == this[Count - 1] ? Count - 1 : Count;
             double x = 0;
             double y = 0;
             double z = 0;
@@ -495,12 +425,10 @@ namespace Rhino.Geometry
             Y = height;
         }
 
-        public Plane Plane { get; }
+        internal Plane Plane { get; }
         internal Interval X { get; }
         internal Interval Y { get; }
 
-        public double Width => Math.Abs(X.Length);
-        public double Height => Math.Abs(Y.Length);
         public Point3d Center => Plane.PointAt(X.Mid, Y.Mid);
 
         /// <summary>The four corners counter-clockwise from (X.T0, Y.T0), closed by repeating the first.</summary>
@@ -520,17 +448,12 @@ namespace Rhino.Geometry
 
     public struct BoundingBox
     {
-        // A default box holds no points: it is empty until made from at least one point.
-        private readonly bool m_hasPoints;
-
         public BoundingBox(IEnumerable<Point3d> points)
         {
-            m_hasPoints = false;
             double minX = double.MaxValue, minY = double.MaxValue, minZ = double.MaxValue;
             double maxX = double.MinValue, maxY = double.MinValue, maxZ = double.MinValue;
             foreach (var p in points)
             {
-                m_hasPoints = true;
                 minX = Math.Min(minX, p.X);
                 minY = Math.Min(minY, p.Y);
                 minZ = Math.Min(minZ, p.Z);
@@ -538,22 +461,12 @@ namespace Rhino.Geometry
                 maxY = Math.Max(maxY, p.Y);
                 maxZ = Math.Max(maxZ, p.Z);
             }
-            if (m_hasPoints)
-            {
-                Min = new Point3d(minX, minY, minZ);
-                Max = new Point3d(maxX, maxY, maxZ);
-            }
-            else
-            {
-                Min = new Point3d(0, 0, 0);
-                Max = new Point3d(0, 0, 0);
-            }
+            Min = new Point3d(minX, minY, minZ);
+            Max = new Point3d(maxX, maxY, maxZ);
         }
 
         public Point3d Min { get; }
         public Point3d Max { get; }
-
-        internal bool IsEmpty => !m_hasPoints;
 
         /// <summary>The eight corners: the bottom four (Z = Min.Z) then the top four.</summary>
         public Point3d[] GetCorners()
@@ -577,27 +490,22 @@ namespace Rhino.Geometry
         public Box(BoundingBox bbox)
         {
             X = new Interval(bbox.Min.X, bbox.Max.X);
-            Y = new Interval(bbox.Min.Y, bbox.Max.Y);
-            Z = new Interval(bbox.Min.Z, bbox.Max.Z);
         }
 
         public Interval X { get; }
-        public Interval Y { get; }
-        public Interval Z { get; }
     }
 
-    /// <summary>A 4x4 matrix acting on homogeneous points.</summary>
+    /// <summary>A 3x4 affine matrix acting on points.</summary>
     public struct Transform
     {
-        // Row-major; a default Transform has no matrix and acts as the zero matrix.
+        // Row-major.
         private double[,] m_m;
 
         /// <summary>Projects points perpendicularly onto the plane.</summary>
         public static Transform PlanarProjection(Plane plane)
         {
             Vector3d n = plane.ZAxis;
-            n.Unitize();
-            var t = new Transform { m_m = new double[4, 4] };
+            var t = new Transform { m_m = new double[3, 4] };
             double[] nn = { n.X, n.Y, n.Z };
             double d = Vector3d.Dot(new Vector3d(plane.Origin.X, plane.Origin.Y, plane.Origin.Z), n);
             for (int r = 0; r < 3; r++)
@@ -608,24 +516,16 @@ namespace Rhino.Geometry
                 }
                 t.m_m[r, 3] = d * nn[r];
             }
-            t.m_m[3, 3] = 1.0;
             return t;
         }
 
         public static Point3d operator *(Transform t, Point3d p)
         {
-            double[,] m = t.m_m ?? new double[4, 4];
-            double x = m[0, 0] * p.X + m[0, 1] * p.Y + m[0, 2] * p.Z + m[0, 3];
-            double y = m[1, 0] * p.X + m[1, 1] * p.Y + m[1, 2] * p.Z + m[1, 3];
-            double z = m[2, 0] * p.X + m[2, 1] * p.Y + m[2, 2] * p.Z + m[2, 3];
-            double w = m[3, 0] * p.X + m[3, 1] * p.Y + m[3, 2] * p.Z + m[3, 3];
-            if (w != 0.0 && w != 1.0)
-            {
-                x /= w;
-                y /= w;
-                z /= w;
-            }
-            return new Point3d(x, y, z);
+            double[,] m = t.m_m;
+            return new Point3d(
+                m[0, 0] * p.X + m[0, 1] * p.Y + m[0, 2] * p.Z + m[0, 3],
+                m[1, 0] * p.X + m[1, 1] * p.Y + m[1, 2] * p.Z + m[1, 3],
+                m[2, 0] * p.X + m[2, 1] * p.Y + m[2, 2] * p.Z + m[2, 3]);
         }
     }
 

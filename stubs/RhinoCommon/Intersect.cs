@@ -29,7 +29,7 @@ namespace Rhino.Geometry.Intersect
 
         /// <summary>
         /// Every place where a segment of curve A comes within tolerance of a segment of curve B,
-        /// ordered along A. Parameters are on each curve's own domain.
+        /// ordered along A. Parameters are on curve A's own domain.
         /// </summary>
         public static CurveIntersections CurveCurve(Curve curveA, Curve curveB, double tolerance, double overlapTolerance)
         {
@@ -42,13 +42,10 @@ namespace Rhino.Geometry.Intersect
                 {
                     foreach (var hit in SegmentSegment(a[i], a[i + 1], b[j], b[j + 1], tolerance))
                     {
-                        double sa = hit.Item1;
-                        double sb = hit.Item2;
                         var e = new IntersectionEvent(
-                            curveA.m_params[i] + sa * (curveA.m_params[i + 1] - curveA.m_params[i]),
-                            curveB.m_params[j] + sb * (curveB.m_params[j + 1] - curveB.m_params[j]),
-                            Point3d.Lerp(a[i], a[i + 1], sa),
-                            Point3d.Lerp(b[j], b[j + 1], sb));
+                            curveA.m_params[i] + hit.Item1 * (curveA.m_params[i + 1] - curveA.m_params[i]),
+                            Point3d.Lerp(a[i], a[i + 1], hit.Item1),
+                            Point3d.Lerp(b[j], b[j + 1], hit.Item2));
                         // A crossing at a shared vertex is found by both neighbouring segments.
                         if (!events.Any(o => o.PointA.DistanceTo(e.PointA) <= tolerance && o.PointB.DistanceTo(e.PointB) <= tolerance))
                         {
@@ -126,18 +123,16 @@ namespace Rhino.Geometry.Intersect
 
     public class IntersectionEvent
     {
-        internal IntersectionEvent(double parameterA, double parameterB, Point3d pointA, Point3d pointB)
+        internal IntersectionEvent(double parameterA, Point3d pointA, Point3d pointB)
         {
             ParameterA = parameterA;
-            ParameterB = parameterB;
             PointA = pointA;
             PointB = pointB;
         }
 
         public double ParameterA { get; }
-        public double ParameterB { get; }
-        public Point3d PointA { get; }
-        public Point3d PointB { get; }
+        internal Point3d PointA { get; }
+        internal Point3d PointB { get; }
     }
 
     public class CurveIntersections : IEnumerable<IntersectionEvent>
@@ -148,10 +143,6 @@ namespace Rhino.Geometry.Intersect
         {
             m_events = events.ToList();
         }
-
-        public int Count => m_events.Count;
-
-        public IntersectionEvent this[int index] => m_events[index];
 
         public IEnumerator<IntersectionEvent> GetEnumerator()
         {

@@ -10,16 +10,12 @@ namespace Rhino.DocObjects
 {
     public enum TextHorizontalAlignment
     {
-        Left,
         Center,
-        Right,
     }
 
     public enum TextVerticalAlignment
     {
-        Top,
         Middle,
-        Bottom,
     }
 
     public class Font
@@ -50,8 +46,8 @@ namespace Rhino.DocObjects
 
     public class DimensionStyle
     {
-        public double TextHeight { get; set; } = 1.0;
-        public ScaleValue DimensionScaleValue { get; set; } = ScaleValue.OneToOne();
+        public double TextHeight { get; set; }
+        public ScaleValue DimensionScaleValue { get; set; }
         public Font Font { get; set; }
     }
 }
@@ -70,19 +66,15 @@ namespace Rhino.Geometry
         internal double Height { get; private set; }
         internal string FaceName { get; private set; }
 
+        /// <summary>Unwrapped and unrotated text in the plane (wrapped, rectWidth and rotationRadians are not used).</summary>
         public static TextEntity Create(string text, Plane plane, DocObjects.DimensionStyle style, bool wrapped, double rectWidth, double rotationRadians)
         {
-            Vector3d x = plane.XAxis;
-            Vector3d y = plane.YAxis;
-            x.Rotate(rotationRadians, plane.ZAxis);
-            y.Rotate(rotationRadians, plane.ZAxis);
-            double scale = style.DimensionScaleValue == null ? 1.0 : style.DimensionScaleValue.Ratio;
             return new TextEntity
             {
-                Text = text ?? string.Empty,
-                Plane = new Plane(plane.Origin, x, y),
-                Height = style.TextHeight * scale,
-                FaceName = style.Font?.FaceName,
+                Text = text,
+                Plane = plane,
+                Height = style.TextHeight * style.DimensionScaleValue.Ratio,
+                FaceName = style.Font.FaceName,
             };
         }
 
@@ -91,7 +83,7 @@ namespace Rhino.Geometry
         {
             get
             {
-                double width = Display.TextMeasure.Width(Text, FaceName, Height, FontStyle.Regular);
+                double width = Display.TextMeasure.Width(Text, FaceName, Height);
                 return new[]
                 {
                     Plane.PointAt(0, 0),
@@ -112,11 +104,10 @@ namespace Rhino.Display
         // Text is measured at this em height and scaled, so small heights measure accurately.
         private const float ReferenceHeight = 100f;
 
-        private static readonly object s_lock = new object();
         private static readonly Dictionary<string, FontFamily> s_families = new Dictionary<string, FontFamily>(StringComparer.OrdinalIgnoreCase);
-        private static Graphics s_graphics;
+        private static readonly Graphics s_graphics = Graphics.FromImage(new Bitmap(1, 1));
 
-        internal static StringFormat Format
+        private static StringFormat Format
         {
             get
             {
@@ -127,71 +118,42 @@ namespace Rhino.Display
         }
 
         /// <summary>The named font family, or the default sans-serif family when it is not installed.</summary>
-        internal static FontFamily Family(string faceName)
+        private static FontFamily Family(string faceName)
         {
-            lock (s_lock)
+            if (!s_families.TryGetValue(faceName, out var family))
             {
-                string key = faceName ?? string.Empty;
-                if (!s_families.TryGetValue(key, out var family))
+                family = FontFamily.GenericSansSerif;
+                using (var installed = new InstalledFontCollection())
                 {
-                    family = FontFamily.GenericSansSerif;
-                    if (!string.IsNullOrWhiteSpace(faceName))
+                    foreach (var candidate in installed.Families)
                     {
-                        using (var installed = new InstalledFontCollection())
+                        if (string.Equals(candidate.Name, faceName, StringComparison.OrdinalIgnoreCase))
                         {
-                            foreach (var candidate in installed.Families)
-                            {
-                                if (string.Equals(candidate.Name, faceName, StringComparison.OrdinalIgnoreCase))
-                                {
-                                    family = candidate;
-                                    break;
-                                }
-                            }
+                            family = candidate;
+                            break;
                         }
                     }
-                    s_families[key] = family;
                 }
-                return family;
+                s_families[faceName] = family;
             }
-        }
-
-        /// <summary>A font of the family at emHeight pixels, falling back to regular when the style is missing.</summary>
-        internal static System.Drawing.Font CreateFont(string faceName, float emHeight, FontStyle style)
-        {
-            FontFamily family = Family(faceName);
-            if (!family.IsStyleAvailable(style))
-            {
-                style = FontStyle.Regular;
-            }
-            return new System.Drawing.Font(family, emHeight, style, GraphicsUnit.Pixel);
+            return family;
         }
 
         /// <summary>The width of the text when drawn at this height.</summary>
-        internal static double Width(string text, string faceName, double height, FontStyle style)
+        internal static double Width(string text, string faceName, double height)
         {
-            if (string.IsNullOrEmpty(text) || height <= 0)
+            using (var font = new System.Drawing.Font(Family(faceName), ReferenceHeight, GraphicsUnit.Pixel))
+            using (var format = Format)
             {
-                return 0.0;
-            }
-            lock (s_lock)
-            {
-                if (s_graphics == null)
-                {
-                    s_graphics = Graphics.FromImage(new Bitmap(1, 1));
-                }
-                using (var font = CreateFont(faceName, ReferenceHeight, style))
-                using (var format = Format)
-                {
-                    SizeF size = s_graphics.MeasureString(text, font, PointF.Empty, format);
-                    return size.Width * height / ReferenceHeight;
-                }
+                SizeF size = s_graphics.MeasureString(text, font, PointF.Empty, format);
+                return size.Width * height / ReferenceHeight;
             }
         }
 
         /// <summary>Draws the text at this pixel height centred in the box.</summary>
-        internal static void Draw(Graphics graphics, string text, string faceName, float height, FontStyle style, Color color, RectangleF box)
+        internal static void Draw(Graphics graphics, string text, string faceName, float height, Color color, RectangleF box)
         {
-            using (var font = CreateFont(faceName, height, style))
+            using (var font = new System.Drawing.Font(Family(faceName), height, GraphicsUnit.Pixel))
             using (var format = Format)
             using (var brush = new SolidBrush(color))
             {

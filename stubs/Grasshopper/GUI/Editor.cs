@@ -2,7 +2,6 @@
 // right-click menu.
 using System;
 using System.Windows.Forms;
-using Grasshopper.GUI.Canvas;
 
 namespace Grasshopper.GUI.Canvas
 {
@@ -11,10 +10,6 @@ namespace Grasshopper.GUI.Canvas
     /// </summary>
     public class GH_Canvas : Control
     {
-        public GH_Canvas()
-        {
-            Dock = DockStyle.Fill;
-        }
     }
 }
 
@@ -22,21 +17,21 @@ namespace Grasshopper.GUI
 {
     public class GH_MenuShortcutEventArgs : EventArgs
     {
+        private readonly ToolStripDropDown m_menu;
+
         public GH_MenuShortcutEventArgs(ToolStripDropDown menu)
         {
-            Menu = menu;
+            m_menu = menu;
         }
-
-        public ToolStripDropDown Menu { get; }
 
         public void AppendItem(ToolStripItem item)
         {
-            Menu.Items.Add(item);
+            m_menu.Items.Add(item);
         }
     }
 
     /// <summary>
-    /// The editor window: a main menu strip above the canvas.
+    /// The editor window, with its main menu strip.
     /// </summary>
     public class GH_DocumentEditor : Form
     {
@@ -47,14 +42,8 @@ namespace Grasshopper.GUI
 
         public GH_DocumentEditor()
         {
-            Text = "Grasshopper";
-            Canvas = new GH_Canvas();
-            Controls.Add(Canvas);
             MainMenuStrip = new MenuStrip();
-            Controls.Add(MainMenuStrip);
         }
-
-        public GH_Canvas Canvas { get; }
 
         /// <summary>
         /// Builds the canvas right-click menu, letting AggregateShortcutMenuItems handlers add to it.

@@ -8,23 +8,22 @@ namespace Grasshopper.Kernel
 {
     public enum GH_LoadingInstruction
     {
-        Proceed,
-        Abort
+        Proceed
     }
 
     public abstract class GH_AssemblyInfo
     {
-        public virtual string Name => GetType().Assembly.GetName().Name;
+        public abstract string Name { get; }
 
-        public virtual Bitmap Icon => null;
+        public abstract Bitmap Icon { get; }
 
-        public virtual string Description => string.Empty;
+        public abstract string Description { get; }
 
-        public virtual Guid Id => Guid.Empty;
+        public abstract Guid Id { get; }
 
-        public virtual string AuthorName => string.Empty;
+        public abstract string AuthorName { get; }
 
-        public virtual string AuthorContact => string.Empty;
+        public abstract string AuthorContact { get; }
     }
 
     public abstract class GH_AssemblyPriority
@@ -37,20 +36,14 @@ namespace Grasshopper.Kernel
     /// </summary>
     public class GH_ComponentServer
     {
-        private readonly Dictionary<string, Guid> m_aliases = new Dictionary<string, Guid>(StringComparer.OrdinalIgnoreCase);
-
-        public IReadOnlyDictionary<string, Guid> Aliases => m_aliases;
+        public Dictionary<string, Guid> Aliases { get; } = new Dictionary<string, Guid>();
 
         /// <summary>
-        /// Maps alias to the component with this id; false when the alias is empty or taken.
+        /// Maps alias to the component with this id.
         /// </summary>
         public bool AddAlias(string alias, Guid id)
         {
-            if (string.IsNullOrWhiteSpace(alias) || m_aliases.ContainsKey(alias))
-            {
-                return false;
-            }
-            m_aliases.Add(alias, id);
+            Aliases[alias] = id;
             return true;
         }
     }

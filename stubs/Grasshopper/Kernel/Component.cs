@@ -3,14 +3,13 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Rhino.Geometry;
 
 namespace Grasshopper.Kernel
 {
     public enum GH_RuntimeMessageLevel
     {
-        Blank,
-        Remark,
         Warning,
         Error
     }
@@ -24,11 +23,6 @@ namespace Grasshopper.Kernel
 
     public interface IGH_DataAccess
     {
-        /// <summary>
-        /// Index of the current run of SolveInstance within this solution.
-        /// </summary>
-        int Iteration { get; }
-
         bool GetData<T>(int index, ref T destination);
 
         bool GetDataList<T>(int index, List<T> list);
@@ -40,7 +34,7 @@ namespace Grasshopper.Kernel
 
     public abstract class GH_Component : GH_DocumentObject
     {
-        private readonly Dictionary<GH_RuntimeMessageLevel, List<string>> m_messages = new Dictionary<GH_RuntimeMessageLevel, List<string>>();
+        private readonly List<(GH_RuntimeMessageLevel Level, string Text)> m_messages = new List<(GH_RuntimeMessageLevel Level, string Text)>();
 
         protected GH_Component(string name, string nickname, string description, string category, string subCategory)
             : base(name, nickname, description, category, subCategory)
@@ -60,12 +54,7 @@ namespace Grasshopper.Kernel
 
         public void AddRuntimeMessage(GH_RuntimeMessageLevel level, string text)
         {
-            if (!m_messages.TryGetValue(level, out var list))
-            {
-                list = new List<string>();
-                m_messages[level] = list;
-            }
-            list.Add(text);
+            m_messages.Add((level, text));
         }
 
         /// <summary>
@@ -73,18 +62,12 @@ namespace Grasshopper.Kernel
         /// </summary>
         public IList<string> RuntimeMessages(GH_RuntimeMessageLevel level)
         {
-            return m_messages.TryGetValue(level, out var list) ? new List<string>(list) : new List<string>();
+            return m_messages.Where(m => m.Level == level).Select(m => m.Text).ToList();
         }
 
         internal override IEnumerable<IGH_Param> InputSources()
         {
-            foreach (var input in Params.Input)
-            {
-                foreach (var source in input.Sources)
-                {
-                    yield return source;
-                }
-            }
+            return Params.Input.SelectMany(input => ((GH_DocumentObject)input).InputSources());
         }
 
         /// <summary>
@@ -127,22 +110,13 @@ namespace Grasshopper.Kernel
 
         private int AddParam(List<IGH_Param> list, IGH_Param param, string name, string nickname, string description, GH_ParamAccess access)
         {
-            if (!(param is IGH_ParamData data))
-            {
-                throw new ArgumentException("Only parameters derived from GH_Param<T> can be added to a component.", nameof(param));
-            }
             param.Name = name;
             param.NickName = nickname;
             param.Description = description;
             param.Access = access;
-            data.Owner = this;
+            ((IGH_ParamData)param).Owner = this;
             list.Add(param);
             return list.Count - 1;
-        }
-
-        private static IGH_Param BuiltIn(string guid, string name, string nickname, string description, GH_ParamAccess access)
-        {
-            return new GH_BuiltInParam(new Guid(guid), name, nickname, description, access);
         }
 
         public class GH_InputParamManager
@@ -163,94 +137,89 @@ namespace Grasshopper.Kernel
                 return m_owner.AddParam(m_owner.Params.Input, parameter, name, nickname, description, access);
             }
 
-            private int AddBuiltIn(string guid, string name, string nickname, string description, GH_ParamAccess access, bool hasDefault, object defaultValue)
+            /// <summary>
+            /// Adds a built-in parameter; a default value given becomes its persistent data.
+            /// </summary>
+            private int AddBuiltIn(string name, string nickname, string description, GH_ParamAccess access, params object[] default_value)
             {
-                var param = BuiltIn(guid, name, nickname, description, access);
-                if (hasDefault)
-                {
-                    param.SetPersistentData(defaultValue);
-                }
+                var param = new GH_BuiltInParam();
+                param.SetPersistentData(default_value);
                 return AddParameter(param, name, nickname, description, access);
             }
 
             public int AddNumberParameter(string name, string nickname, string description, GH_ParamAccess access)
             {
-                return AddBuiltIn(NumberGuid, name, nickname, description, access, false, null);
+                return AddBuiltIn(name, nickname, description, access);
             }
 
             public int AddNumberParameter(string name, string nickname, string description, GH_ParamAccess access, double default_value)
             {
-                return AddBuiltIn(NumberGuid, name, nickname, description, access, true, default_value);
+                return AddBuiltIn(name, nickname, description, access, default_value);
             }
 
             public int AddIntegerParameter(string name, string nickname, string description, GH_ParamAccess access)
             {
-                return AddBuiltIn(IntegerGuid, name, nickname, description, access, false, null);
+                return AddBuiltIn(name, nickname, description, access);
             }
 
             public int AddTextParameter(string name, string nickname, string description, GH_ParamAccess access)
             {
-                return AddBuiltIn(TextGuid, name, nickname, description, access, false, null);
+                return AddBuiltIn(name, nickname, description, access);
             }
 
             public int AddTextParameter(string name, string nickname, string description, GH_ParamAccess access, string default_value)
             {
-                return AddBuiltIn(TextGuid, name, nickname, description, access, true, default_value);
+                return AddBuiltIn(name, nickname, description, access, default_value);
             }
 
             public int AddBooleanParameter(string name, string nickname, string description, GH_ParamAccess access)
             {
-                return AddBuiltIn(BooleanGuid, name, nickname, description, access, false, null);
+                return AddBuiltIn(name, nickname, description, access);
             }
 
             public int AddBooleanParameter(string name, string nickname, string description, GH_ParamAccess access, bool default_value)
             {
-                return AddBuiltIn(BooleanGuid, name, nickname, description, access, true, default_value);
+                return AddBuiltIn(name, nickname, description, access, default_value);
             }
 
             public int AddPointParameter(string name, string nickname, string description, GH_ParamAccess access)
             {
-                return AddBuiltIn(PointGuid, name, nickname, description, access, false, null);
+                return AddBuiltIn(name, nickname, description, access);
             }
 
             public int AddPointParameter(string name, string nickname, string description, GH_ParamAccess access, Point3d default_value)
             {
-                return AddBuiltIn(PointGuid, name, nickname, description, access, true, default_value);
-            }
-
-            public int AddVectorParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(VectorGuid, name, nickname, description, access, false, null);
+                return AddBuiltIn(name, nickname, description, access, default_value);
             }
 
             public int AddVectorParameter(string name, string nickname, string description, GH_ParamAccess access, Vector3d default_value)
             {
-                return AddBuiltIn(VectorGuid, name, nickname, description, access, true, default_value);
+                return AddBuiltIn(name, nickname, description, access, default_value);
             }
 
             public int AddPlaneParameter(string name, string nickname, string description, GH_ParamAccess access)
             {
-                return AddBuiltIn(PlaneGuid, name, nickname, description, access, false, null);
+                return AddBuiltIn(name, nickname, description, access);
             }
 
             public int AddCurveParameter(string name, string nickname, string description, GH_ParamAccess access)
             {
-                return AddBuiltIn(CurveGuid, name, nickname, description, access, false, null);
+                return AddBuiltIn(name, nickname, description, access);
             }
 
             public int AddGeometryParameter(string name, string nickname, string description, GH_ParamAccess access)
             {
-                return AddBuiltIn(GeometryGuid, name, nickname, description, access, false, null);
+                return AddBuiltIn(name, nickname, description, access);
             }
 
             public int AddGenericParameter(string name, string nickname, string description, GH_ParamAccess access)
             {
-                return AddBuiltIn(GenericGuid, name, nickname, description, access, false, null);
+                return AddBuiltIn(name, nickname, description, access);
             }
 
             public int AddColourParameter(string name, string nickname, string description, GH_ParamAccess access)
             {
-                return AddBuiltIn(ColourGuid, name, nickname, description, access, false, null);
+                return AddBuiltIn(name, nickname, description, access);
             }
         }
 
@@ -263,121 +232,68 @@ namespace Grasshopper.Kernel
                 m_owner = owner;
             }
 
-            public int ParamCount => m_owner.Params.Output.Count;
-
-            public IGH_Param this[int index] => m_owner.Params.Output[index];
-
             public int AddParameter(IGH_Param parameter, string name, string nickname, string description, GH_ParamAccess access)
             {
                 return m_owner.AddParam(m_owner.Params.Output, parameter, name, nickname, description, access);
             }
 
-            private int AddBuiltIn(string guid, string name, string nickname, string description, GH_ParamAccess access)
+            private int AddBuiltIn(string name, string nickname, string description, GH_ParamAccess access)
             {
-                return AddParameter(BuiltIn(guid, name, nickname, description, access), name, nickname, description, access);
+                return AddParameter(new GH_BuiltInParam(), name, nickname, description, access);
             }
 
             public int AddNumberParameter(string name, string nickname, string description, GH_ParamAccess access)
             {
-                return AddBuiltIn(NumberGuid, name, nickname, description, access);
+                return AddBuiltIn(name, nickname, description, access);
             }
 
             public int AddIntegerParameter(string name, string nickname, string description, GH_ParamAccess access)
             {
-                return AddBuiltIn(IntegerGuid, name, nickname, description, access);
-            }
-
-            public int AddTextParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(TextGuid, name, nickname, description, access);
+                return AddBuiltIn(name, nickname, description, access);
             }
 
             public int AddBooleanParameter(string name, string nickname, string description, GH_ParamAccess access)
             {
-                return AddBuiltIn(BooleanGuid, name, nickname, description, access);
+                return AddBuiltIn(name, nickname, description, access);
             }
 
             public int AddPointParameter(string name, string nickname, string description, GH_ParamAccess access)
             {
-                return AddBuiltIn(PointGuid, name, nickname, description, access);
+                return AddBuiltIn(name, nickname, description, access);
             }
 
             public int AddVectorParameter(string name, string nickname, string description, GH_ParamAccess access)
             {
-                return AddBuiltIn(VectorGuid, name, nickname, description, access);
-            }
-
-            public int AddPlaneParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(PlaneGuid, name, nickname, description, access);
-            }
-
-            public int AddCurveParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(CurveGuid, name, nickname, description, access);
-            }
-
-            public int AddGeometryParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(GeometryGuid, name, nickname, description, access);
+                return AddBuiltIn(name, nickname, description, access);
             }
 
             public int AddGenericParameter(string name, string nickname, string description, GH_ParamAccess access)
             {
-                return AddBuiltIn(GenericGuid, name, nickname, description, access);
-            }
-
-            public int AddColourParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(ColourGuid, name, nickname, description, access);
+                return AddBuiltIn(name, nickname, description, access);
             }
         }
-
-        // Identifiers of the built-in parameter kinds.
-        private const string NumberGuid = "6a1f1a3c-2b0d-4c55-9b8e-0d3f6c1e7a01";
-        private const string IntegerGuid = "6a1f1a3c-2b0d-4c55-9b8e-0d3f6c1e7a02";
-        private const string TextGuid = "6a1f1a3c-2b0d-4c55-9b8e-0d3f6c1e7a03";
-        private const string BooleanGuid = "6a1f1a3c-2b0d-4c55-9b8e-0d3f6c1e7a04";
-        private const string PointGuid = "6a1f1a3c-2b0d-4c55-9b8e-0d3f6c1e7a05";
-        private const string VectorGuid = "6a1f1a3c-2b0d-4c55-9b8e-0d3f6c1e7a06";
-        private const string PlaneGuid = "6a1f1a3c-2b0d-4c55-9b8e-0d3f6c1e7a07";
-        private const string CurveGuid = "6a1f1a3c-2b0d-4c55-9b8e-0d3f6c1e7a08";
-        private const string GeometryGuid = "6a1f1a3c-2b0d-4c55-9b8e-0d3f6c1e7a09";
-        private const string GenericGuid = "6a1f1a3c-2b0d-4c55-9b8e-0d3f6c1e7a0a";
-        private const string ColourGuid = "6a1f1a3c-2b0d-4c55-9b8e-0d3f6c1e7a0b";
     }
 
     /// <summary>
     /// The data access for one run of SolveInstance: item inputs give the item of this run (a
-    /// shorter input repeats its last item), list inputs give all their items (GetData on one
-    /// gives its first), and outputs collect what is set, in order.
+    /// shorter input repeats its last item), list inputs give all their items, and outputs
+    /// collect what is set, in order.
     /// </summary>
     internal sealed class GH_DataAccess : IGH_DataAccess
     {
         private readonly GH_Component m_component;
+        private readonly int m_iteration;
 
         internal GH_DataAccess(GH_Component component, int iteration)
         {
             m_component = component;
-            Iteration = iteration;
+            m_iteration = iteration;
         }
-
-        public int Iteration { get; }
 
         public bool GetData<T>(int index, ref T destination)
         {
-            if (index < 0 || index >= m_component.Params.Input.Count)
-            {
-                return false;
-            }
-            var input = m_component.Params.Input[index];
-            var items = input.VolatileData;
-            if (items.Count == 0)
-            {
-                return false;
-            }
-            var item = input.Access == GH_ParamAccess.item ? items[Math.Min(Iteration, items.Count - 1)] : items[0];
-            if (!GH_DataConversion.TryConvert(item, out T value))
+            var items = m_component.Params.Input[index].VolatileData;
+            if (items.Count == 0 || !GH_DataConversion.TryConvert(items[Math.Min(m_iteration, items.Count - 1)], out T value))
             {
                 return false;
             }
@@ -386,27 +302,13 @@ namespace Grasshopper.Kernel
         }
 
         /// <summary>
-        /// Replaces the list's content with the input's items. Null items stay as null where T
-        /// allows it; items that cannot be converted are left out. False when nothing is given.
+        /// Adds the input's items to the list, leaving out those that cannot be converted. False
+        /// when nothing is given.
         /// </summary>
         public bool GetDataList<T>(int index, List<T> list)
         {
-            if (list == null || index < 0 || index >= m_component.Params.Input.Count)
-            {
-                return false;
-            }
-            list.Clear();
-            bool nullable = default(T) == null;
             foreach (var item in m_component.Params.Input[index].VolatileData)
             {
-                if (item == null)
-                {
-                    if (nullable)
-                    {
-                        list.Add(default(T));
-                    }
-                    continue;
-                }
                 if (GH_DataConversion.TryConvert(item, out T value))
                 {
                     list.Add(value);
@@ -417,27 +319,15 @@ namespace Grasshopper.Kernel
 
         public bool SetData(int index, object data)
         {
-            if (index < 0 || index >= m_component.Params.Output.Count)
-            {
-                return false;
-            }
             ((IGH_ParamData)m_component.Params.Output[index]).AddData(data);
             return true;
         }
 
         public bool SetDataList(int index, IEnumerable data)
         {
-            if (index < 0 || index >= m_component.Params.Output.Count)
+            foreach (var item in data)
             {
-                return false;
-            }
-            var output = (IGH_ParamData)m_component.Params.Output[index];
-            if (data != null)
-            {
-                foreach (var item in data)
-                {
-                    output.AddData(item);
-                }
+                ((IGH_ParamData)m_component.Params.Output[index]).AddData(item);
             }
             return true;
         }

@@ -105,68 +105,47 @@ namespace Grasshopper.Kernel
     }
 
     /// <summary>
-    /// How an input item is turned into the type a component asks for.
+    /// How an input item is turned into the type a component asks for: as itself, by the
+    /// CastFrom of the goo asked for, or by the item goo's CastTo or its raw value.
     /// </summary>
     internal static class GH_DataConversion
     {
         public static bool TryConvert<T>(object item, out T result)
         {
             result = default(T);
-            if (item == null)
-            {
-                return false;
-            }
             if (item is T direct)
             {
                 result = direct;
                 return true;
             }
-
-            var targetType = typeof(T);
-            if (typeof(IGH_Goo).IsAssignableFrom(targetType) && !targetType.IsAbstract && targetType.GetConstructor(Type.EmptyTypes) != null)
+            if (typeof(IGH_Goo).IsAssignableFrom(typeof(T)))
             {
-                var goo = (IGH_Goo)Activator.CreateInstance(targetType);
+                var goo = (IGH_Goo)Activator.CreateInstance(typeof(T));
                 if (goo.CastFrom(item))
                 {
                     result = (T)goo;
                     return true;
                 }
             }
-
             if (item is IGH_Goo itemGoo)
             {
-                T target = default(T);
-                if (itemGoo.CastTo(ref target))
-                {
-                    result = target;
-                    return true;
-                }
-                var raw = itemGoo.ScriptVariable();
-                if (raw == null || ReferenceEquals(raw, item))
-                {
-                    return false;
-                }
-                return TryConvert(raw, out result);
+                return itemGoo.CastTo(ref result) || TryConvert(itemGoo.ScriptVariable(), out result);
             }
 
+            // Numbers between int and double, and a screen point as a point at Z 0.
             object converted = null;
-            if (targetType == typeof(double) && item is int i)
+            if (typeof(T) == typeof(double) && item is int i)
             {
                 converted = (double)i;
             }
-            else if (targetType == typeof(int) && item is double d)
+            else if (typeof(T) == typeof(int) && item is double d)
             {
                 converted = (int)Math.Round(d, MidpointRounding.AwayFromZero);
             }
-            else if (targetType == typeof(Point3d) && item is Point2d p)
+            else if (typeof(T) == typeof(Point3d) && item is Point2d p)
             {
                 converted = new Point3d(p.X, p.Y, 0);
             }
-            else if (typeof(GeometryBase).IsAssignableFrom(targetType))
-            {
-                converted = GH_Convert.ToGeometryBase(item);
-            }
-
             if (converted is T convertedT)
             {
                 result = convertedT;

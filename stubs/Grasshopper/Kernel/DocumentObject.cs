@@ -9,15 +9,8 @@ namespace Grasshopper.Kernel
 {
     public enum GH_Exposure
     {
-        hidden,
         primary,
-        secondary,
-        tertiary,
-        quarternary,
-        quinary,
-        senary,
-        septenary,
-        obscure
+        secondary
     }
 
     public class GH_SolutionExpiredEventArgs : EventArgs
@@ -34,14 +27,6 @@ namespace Grasshopper.Kernel
 
         string Description { get; set; }
 
-        string Category { get; set; }
-
-        string SubCategory { get; set; }
-
-        Guid ComponentGuid { get; }
-
-        GH_Exposure Exposure { get; }
-
         event GH_SolutionExpiredEventHandler SolutionExpired;
 
         void ExpireSolution(bool recompute);
@@ -51,12 +36,6 @@ namespace Grasshopper.Kernel
 
     public abstract class GH_DocumentObject : IGH_DocumentObject
     {
-        private string m_name;
-        private string m_nickName;
-        private string m_description;
-        private string m_category;
-        private string m_subCategory;
-
         // Solution state, kept on top-level objects (a component, or a parameter placed on its
         // own). A new object is expired until it has been solved once.
         internal GH_Document m_document;
@@ -65,42 +44,22 @@ namespace Grasshopper.Kernel
 
         protected GH_DocumentObject(string name, string nickname, string description, string category, string subCategory)
         {
-            m_name = name;
-            m_nickName = nickname;
-            m_description = description;
-            m_category = category;
-            m_subCategory = subCategory;
+            Name = name;
+            NickName = nickname;
+            Description = description;
+            Category = category;
+            SubCategory = subCategory;
         }
 
-        public virtual string Name
-        {
-            get { return m_name; }
-            set { m_name = value; }
-        }
+        public virtual string Name { get; set; }
 
-        public virtual string NickName
-        {
-            get { return m_nickName; }
-            set { m_nickName = value; }
-        }
+        public virtual string NickName { get; set; }
 
-        public virtual string Description
-        {
-            get { return m_description; }
-            set { m_description = value; }
-        }
+        public virtual string Description { get; set; }
 
-        public virtual string Category
-        {
-            get { return m_category; }
-            set { m_category = value; }
-        }
+        public virtual string Category { get; }
 
-        public virtual string SubCategory
-        {
-            get { return m_subCategory; }
-            set { m_subCategory = value; }
-        }
+        public virtual string SubCategory { get; }
 
         public abstract Guid ComponentGuid { get; }
 
@@ -119,28 +78,21 @@ namespace Grasshopper.Kernel
         internal GH_Document Document => TopLevelObject.m_document;
 
         /// <summary>
-        /// Marks the object expired and raises SolutionExpired. With recompute and outside a
-        /// solution, the document then solves anew; during a solution the object is only marked,
-        /// and the running (or next) solution raises the event and solves it.
+        /// Marks the object expired. In a document and outside a solution it raises
+        /// SolutionExpired and, with recompute, the document solves anew; during a solution the
+        /// running solution raises the event and solves it.
         /// </summary>
         public void ExpireSolution(bool recompute)
         {
-            var document = Document;
-            if (document == null)
-            {
-                TopLevelObject.m_expired = true;
-                OnSolutionExpired();
-                return;
-            }
             TopLevelObject.m_expired = true;
-            if (document.IsSolving)
+            var document = Document;
+            if (document != null && !document.IsSolving)
             {
-                return;
-            }
-            RaiseSolutionExpiredOnce();
-            if (recompute)
-            {
-                document.NewSolution(false);
+                RaiseSolutionExpiredOnce();
+                if (recompute)
+                {
+                    document.NewSolution(false);
+                }
             }
         }
 
@@ -150,12 +102,11 @@ namespace Grasshopper.Kernel
         /// </summary>
         internal void RaiseSolutionExpiredOnce()
         {
-            if (m_expiredRaised)
+            if (!m_expiredRaised)
             {
-                return;
+                m_expiredRaised = true;
+                SolutionExpired?.Invoke(this, new GH_SolutionExpiredEventArgs());
             }
-            m_expiredRaised = true;
-            OnSolutionExpired();
         }
 
         /// <summary>
@@ -170,29 +121,16 @@ namespace Grasshopper.Kernel
         /// <summary>
         /// Recomputes the object's volatile data; called by the document's solution.
         /// </summary>
-        internal virtual void Solve()
-        {
-        }
+        internal abstract void Solve();
 
         /// <summary>
         /// The parameters whose data this object reads during its solution.
         /// </summary>
-        internal virtual IEnumerable<IGH_Param> InputSources()
-        {
-            return new IGH_Param[0];
-        }
+        internal abstract IEnumerable<IGH_Param> InputSources();
 
-        private void OnSolutionExpired()
-        {
-            SolutionExpired?.Invoke(this, new GH_SolutionExpiredEventArgs());
-        }
-
-        /// <summary>
-        /// Records the name of an undoable change in the document's undo list.
-        /// </summary>
+        // The stand-in keeps no undo history.
         public void RecordUndoEvent(string name)
         {
-            Document?.RecordUndoEvent(name);
         }
 
         public virtual void AppendAdditionalMenuItems(ToolStripDropDown menu)
@@ -211,10 +149,7 @@ namespace Grasshopper.Kernel
         public static ToolStripMenuItem Menu_AppendItem(ToolStripDropDown menu, string text, EventHandler click, bool enabled, bool @checked)
         {
             var item = new ToolStripMenuItem(text);
-            if (click != null)
-            {
-                item.Click += click;
-            }
+            item.Click += click;
             item.Enabled = enabled;
             item.Checked = @checked;
             menu.Items.Add(item);

@@ -11,15 +11,12 @@ namespace Grasshopper.Kernel
     public enum GH_ParamAccess
     {
         item,
-        list,
-        tree
+        list
     }
 
     public enum GH_GetterResult
     {
-        success,
-        cancel,
-        accept
+        cancel
     }
 
     public interface IGH_Param : IGH_DocumentObject
@@ -28,14 +25,10 @@ namespace Grasshopper.Kernel
 
         bool Optional { get; set; }
 
-        IList<IGH_Param> Sources { get; }
-
         /// <summary>
         /// Wires the output of source into this parameter.
         /// </summary>
         void AddSource(IGH_Param source);
-
-        void RemoveSource(IGH_Param source);
 
         IList<object> PersistentData { get; }
 
@@ -49,7 +42,7 @@ namespace Grasshopper.Kernel
     /// </summary>
     internal interface IGH_ParamData
     {
-        GH_Component Owner { get; set; }
+        GH_Component Owner { set; }
 
         void CollectData();
 
@@ -75,11 +68,9 @@ namespace Grasshopper.Kernel
 
         public bool Optional { get; set; }
 
-        public IList<IGH_Param> Sources => m_sources.AsReadOnly();
+        public IList<object> PersistentData => m_persistent;
 
-        public IList<object> PersistentData => m_persistent.AsReadOnly();
-
-        public IList<object> VolatileData => m_volatile.AsReadOnly();
+        public IList<object> VolatileData => m_volatile;
 
         /// <summary>
         /// Adds a wire from source. The owning object is marked expired, so the next solution
@@ -87,25 +78,9 @@ namespace Grasshopper.Kernel
         /// </summary>
         public void AddSource(IGH_Param source)
         {
-            if (source == null)
-            {
-                throw new ArgumentNullException(nameof(source));
-            }
-            if (ReferenceEquals(source, this))
-            {
-                throw new ArgumentException("A parameter cannot be its own source.", nameof(source));
-            }
             if (!m_sources.Contains(source))
             {
                 m_sources.Add(source);
-                TopLevelObject.m_expired = true;
-            }
-        }
-
-        public void RemoveSource(IGH_Param source)
-        {
-            if (m_sources.Remove(source))
-            {
                 TopLevelObject.m_expired = true;
             }
         }
@@ -117,10 +92,7 @@ namespace Grasshopper.Kernel
         public void SetPersistentData(params object[] values)
         {
             m_persistent.Clear();
-            if (values != null)
-            {
-                m_persistent.AddRange(values);
-            }
+            m_persistent.AddRange(values);
             TopLevelObject.m_expired = true;
         }
 
@@ -164,7 +136,6 @@ namespace Grasshopper.Kernel
 
         GH_Component IGH_ParamData.Owner
         {
-            get { return m_owner; }
             set { m_owner = value; }
         }
 
@@ -192,7 +163,7 @@ namespace Grasshopper.Kernel
             {
                 if (item is IGH_PreviewData data)
                 {
-                    data.DrawViewportWires(new GH_PreviewWireArgs(args.Viewport, args.Display, args.WireColour, args.DefaultCurveThickness));
+                    data.DrawViewportWires(new GH_PreviewWireArgs(args.Viewport, args.Display));
                 }
             }
         }
@@ -240,122 +211,51 @@ namespace Grasshopper.Kernel
             return GH_GetterResult.cancel;
         }
 
-        public override void AppendAdditionalMenuItems(ToolStripDropDown menu)
-        {
-            base.AppendAdditionalMenuItems(menu);
-            Menu_AppendPromptOne(menu);
-            Menu_AppendPromptMore(menu);
-            Menu_AppendManageCollection(menu);
-        }
-
         protected virtual void Menu_AppendPromptOne(ToolStripDropDown menu)
         {
-            Menu_AppendItem(menu, "Set one " + Name, PromptOneHandler);
         }
 
         protected virtual void Menu_AppendPromptMore(ToolStripDropDown menu)
         {
-            Menu_AppendItem(menu, "Set multiple " + Name, PromptMoreHandler);
         }
 
-        /// <summary>
-        /// Lists the persistent items in a sub-menu; clicking one removes it.
-        /// </summary>
         protected virtual void Menu_AppendManageCollection(ToolStripDropDown menu)
         {
-            var manage = Menu_AppendItem(menu, "Manage " + Name + " collection", null, PersistentData.Count > 0, false);
-            for (int i = 0; i < PersistentData.Count; i++)
-            {
-                int index = i;
-                var item = PersistentData[i];
-                manage.DropDownItems.Add("Remove " + (item == null ? "<null>" : item.ToString()), null, (sender, e) => RemovePersistentItem(index));
-            }
-        }
-
-        private void PromptOneHandler(object sender, EventArgs e)
-        {
-            T value = null;
-            if (Prompt_Singular(ref value) == GH_GetterResult.success)
-            {
-                RecordUndoEvent("Set one " + Name);
-                SetPersistentData(value);
-                ExpireSolution(true);
-            }
-        }
-
-        private void PromptMoreHandler(object sender, EventArgs e)
-        {
-            var values = new List<T>();
-            if (Prompt_Plural(ref values) == GH_GetterResult.success)
-            {
-                RecordUndoEvent("Set multiple " + Name);
-                SetPersistentData(values.ConvertAll(v => (object)v).ToArray());
-                ExpireSolution(true);
-            }
-        }
-
-        private void RemovePersistentItem(int index)
-        {
-            var items = new List<object>(PersistentData);
-            if (index < 0 || index >= items.Count)
-            {
-                return;
-            }
-            RecordUndoEvent("Remove " + Name);
-            items.RemoveAt(index);
-            SetPersistentData(items.ToArray());
-            ExpireSolution(true);
         }
 
         /// <summary>
-        /// Writes the persistent data into a "PersistentData" chunk: a "Count" and one "Item" chunk
-        /// per value, written by the value itself.
+        /// Writes the persistent data into a "PersistentData" chunk: one "Item" chunk per value,
+        /// written by the value itself.
         /// </summary>
         public virtual bool Write(GH_IWriter writer)
         {
             var data = writer.CreateChunk("PersistentData", 0);
-            int count = 0;
-            foreach (var item in PersistentData)
+            for (int i = 0; i < PersistentData.Count; i++)
             {
-                if (!GH_DataConversion.TryConvert(item, out T goo))
-                {
-                    continue;
-                }
-                if (!goo.Write(data.CreateChunk("Item", count)))
+                if (!((T)PersistentData[i]).Write(data.CreateChunk("Item", i)))
                 {
                     return false;
                 }
-                count++;
             }
-            data.SetInt32("Count", count);
             return true;
         }
 
         /// <summary>
-        /// Reads back what Write stored, replacing the persistent data. A reader without a
-        /// "PersistentData" chunk leaves the parameter without persistent data.
+        /// Reads back what Write stored, replacing the persistent data.
         /// </summary>
         public virtual bool Read(GH_IReader reader)
         {
             var items = new List<object>();
             var data = reader.FindChunk("PersistentData", 0);
-            if (data != null)
+            GH_IReader chunk;
+            for (int i = 0; (chunk = data.FindChunk("Item", i)) != null; i++)
             {
-                int count = data.GetInt32("Count");
-                for (int i = 0; i < count; i++)
+                var goo = (T)Activator.CreateInstance(typeof(T));
+                if (!goo.Read(chunk))
                 {
-                    var chunk = data.FindChunk("Item", i);
-                    if (chunk == null)
-                    {
-                        return false;
-                    }
-                    var goo = (T)Activator.CreateInstance(typeof(T));
-                    if (!goo.Read(chunk))
-                    {
-                        return false;
-                    }
-                    items.Add(goo);
+                    return false;
                 }
+                items.Add(goo);
             }
             SetPersistentData(items.ToArray());
             return true;
@@ -367,14 +267,12 @@ namespace Grasshopper.Kernel
     /// </summary>
     internal sealed class GH_BuiltInParam : GH_Param<IGH_Goo>
     {
-        private readonly Guid m_guid;
-
-        internal GH_BuiltInParam(Guid guid, string name, string nickname, string description, GH_ParamAccess access)
-            : base(name, nickname, description, "Params", "Primitive", access)
+        // The component's parameter manager gives the names and the access.
+        internal GH_BuiltInParam()
+            : base(null, null, null, "Params", "Primitive", GH_ParamAccess.item)
         {
-            m_guid = guid;
         }
 
-        public override Guid ComponentGuid => m_guid;
+        public override Guid ComponentGuid => Guid.Empty;
     }
 }

@@ -1,8 +1,6 @@
 // Stand-in for Grasshopper (the host can't be had here): viewport preview of parameters and of
 // the data items they hold.
-using System.Drawing;
 using Rhino.Display;
-using Rhino.Geometry;
 
 namespace Grasshopper.Kernel
 {
@@ -14,10 +12,6 @@ namespace Grasshopper.Kernel
         DisplayPipeline Display { get; }
 
         RhinoViewport Viewport { get; }
-
-        Color WireColour { get; }
-
-        int DefaultCurveThickness { get; }
     }
 
     /// <summary>
@@ -25,12 +19,6 @@ namespace Grasshopper.Kernel
     /// </summary>
     public interface IGH_PreviewObject
     {
-        bool Hidden { get; set; }
-
-        bool IsPreviewCapable { get; }
-
-        BoundingBox ClippingBox { get; }
-
         void DrawViewportWires(IGH_PreviewArgs args);
 
         void DrawViewportMeshes(IGH_PreviewArgs args);
@@ -41,8 +29,6 @@ namespace Grasshopper.Kernel
     /// </summary>
     public interface IGH_PreviewData
     {
-        BoundingBox ClippingBox { get; }
-
         void DrawViewportWires(GH_PreviewWireArgs args);
 
         void DrawViewportMeshes(GH_PreviewMeshArgs args);
@@ -50,21 +36,15 @@ namespace Grasshopper.Kernel
 
     public class GH_PreviewWireArgs
     {
-        public GH_PreviewWireArgs(RhinoViewport viewport, DisplayPipeline pipeline, Color color, int thickness)
+        public GH_PreviewWireArgs(RhinoViewport viewport, DisplayPipeline pipeline)
         {
             Viewport = viewport;
             Pipeline = pipeline;
-            Color = color;
-            Thickness = thickness;
         }
 
         public RhinoViewport Viewport { get; }
 
         public DisplayPipeline Pipeline { get; }
-
-        public Color Color { get; }
-
-        public int Thickness { get; }
     }
 
     public class GH_PreviewMeshArgs
@@ -82,20 +62,14 @@ namespace Grasshopper.Kernel
 
     internal sealed class GH_PreviewArgs : IGH_PreviewArgs
     {
-        internal GH_PreviewArgs(DisplayPipeline display, RhinoViewport viewport, Color wireColour, int curveThickness)
+        internal GH_PreviewArgs(DisplayPipeline display, RhinoViewport viewport)
         {
             Display = display;
             Viewport = viewport;
-            WireColour = wireColour;
-            DefaultCurveThickness = curveThickness;
         }
 
         public DisplayPipeline Display { get; }
 
         public RhinoViewport Viewport { get; }
-
-        public Color WireColour { get; }
-
-        public int DefaultCurveThickness { get; }
     }
 }

@@ -1,19 +1,11 @@
 // Stand-in for Grasshopper (the host can't be had here): goo, the wrappers data travels in
-// between parameters, and the four primitive goo types the plug-in uses.
+// between parameters, and the primitive goo types the plug-in uses.
 using GH_IO.Serialization;
 
 namespace Grasshopper.Kernel.Types
 {
     public interface IGH_Goo
     {
-        bool IsValid { get; }
-
-        string TypeName { get; }
-
-        string TypeDescription { get; }
-
-        IGH_Goo Duplicate();
-
         bool CastFrom(object source);
 
         bool CastTo<Q>(ref Q target);
@@ -30,22 +22,16 @@ namespace Grasshopper.Kernel.Types
 
     public abstract class GH_Goo<T> : IGH_Goo
     {
-        protected T m_value;
-
         protected GH_Goo()
         {
         }
 
         protected GH_Goo(T internal_data)
         {
-            m_value = internal_data;
+            Value = internal_data;
         }
 
-        public virtual T Value
-        {
-            get { return m_value; }
-            set { m_value = value; }
-        }
+        public T Value { get; set; }
 
         public abstract bool IsValid { get; }
 
@@ -65,7 +51,7 @@ namespace Grasshopper.Kernel.Types
             return false;
         }
 
-        public virtual object ScriptVariable()
+        public object ScriptVariable()
         {
             return Value;
         }
@@ -82,16 +68,12 @@ namespace Grasshopper.Kernel.Types
 
         public override string ToString()
         {
-            return Value == null ? "Null " + TypeName : Value.ToString();
+            return Value.ToString();
         }
     }
 
     public class GH_Number : GH_Goo<double>
     {
-        public GH_Number()
-        {
-        }
-
         public GH_Number(double number)
             : base(number)
         {
@@ -107,19 +89,10 @@ namespace Grasshopper.Kernel.Types
         {
             return new GH_Number(Value);
         }
-
-        public override string ToString()
-        {
-            return Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
-        }
     }
 
     public class GH_Integer : GH_Goo<int>
     {
-        public GH_Integer()
-        {
-        }
-
         public GH_Integer(int number)
             : base(number)
         {
@@ -139,10 +112,6 @@ namespace Grasshopper.Kernel.Types
 
     public class GH_String : GH_Goo<string>
     {
-        public GH_String()
-        {
-        }
-
         public GH_String(string text)
             : base(text)
         {
@@ -157,29 +126,6 @@ namespace Grasshopper.Kernel.Types
         public override IGH_Goo Duplicate()
         {
             return new GH_String(Value);
-        }
-    }
-
-    public class GH_Boolean : GH_Goo<bool>
-    {
-        public GH_Boolean()
-        {
-        }
-
-        public GH_Boolean(bool value)
-            : base(value)
-        {
-        }
-
-        public override bool IsValid => true;
-
-        public override string TypeName => "Boolean";
-
-        public override string TypeDescription => "A true or false value";
-
-        public override IGH_Goo Duplicate()
-        {
-            return new GH_Boolean(Value);
         }
     }
 }

@@ -2,9 +2,7 @@
 // document that outputs the values of the items selected in it.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
-using System.Windows.Forms;
 using Grasshopper.Kernel.Types;
 
 namespace Grasshopper.Kernel.Special
@@ -12,9 +10,7 @@ namespace Grasshopper.Kernel.Special
     public enum GH_ValueListMode
     {
         CheckList,
-        DropDown,
-        Sequence,
-        Cycle
+        DropDown
     }
 
     public class GH_ValueListItem
@@ -25,32 +21,21 @@ namespace Grasshopper.Kernel.Special
             Expression = expression;
         }
 
-        public string Name { get; set; }
+        public string Name { get; }
 
-        public string Expression { get; set; }
+        public string Expression { get; }
 
         public bool Selected { get; set; }
 
         /// <summary>
-        /// The evaluated expression: a quoted expression is text, anything else is read as a
-        /// number; null when it is neither.
+        /// The evaluated expression; the callers give quoted text, whose value is that text.
         /// </summary>
-        public IGH_Goo Value
-        {
-            get
-            {
-                var text = (Expression ?? string.Empty).Trim();
-                if (text.Length >= 2 && text[0] == '"' && text[text.Length - 1] == '"')
-                {
-                    return new GH_String(text.Substring(1, text.Length - 2));
-                }
-                if (double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out double number))
-                {
-                    return new GH_Number(number);
-                }
-                return null;
-            }
-        }
+        /// <summary>
+        /// A quoted expression is text, anything else a number.
+        /// </summary>
+        public IGH_Goo Value => Expression.StartsWith("\"")
+            ? (IGH_Goo)new GH_String(Expression.Trim('"'))
+            : new GH_Number(double.Parse(Expression, System.Globalization.CultureInfo.InvariantCulture));
     }
 
     public class GH_ValueList : GH_Param<IGH_Goo>
@@ -84,15 +69,10 @@ namespace Grasshopper.Kernel.Special
         }
 
         /// <summary>
-        /// Selects the item at index and deselects all others; the list is marked expired. An
-        /// index outside the list changes nothing.
+        /// Selects the item at index and deselects all others; the list is marked expired.
         /// </summary>
         public void SelectItem(int index)
         {
-            if (index < 0 || index >= ListItems.Count)
-            {
-                return;
-            }
             for (int i = 0; i < ListItems.Count; i++)
             {
                 ListItems[i].Selected = i == index;
@@ -106,30 +86,6 @@ namespace Grasshopper.Kernel.Special
         internal override void CollectData()
         {
             ReplaceVolatileData(SelectedItems.Select(i => (object)i.Value));
-        }
-
-        /// <summary>
-        /// Adds one checkable item per list mode; choosing one switches the mode and solves anew.
-        /// </summary>
-        public override void AppendAdditionalMenuItems(ToolStripDropDown menu)
-        {
-            base.AppendAdditionalMenuItems(menu);
-            foreach (GH_ValueListMode mode in Enum.GetValues(typeof(GH_ValueListMode)))
-            {
-                var chosen = mode;
-                Menu_AppendItem(menu, chosen.ToString(), (sender, e) => SetListMode(chosen), true, ListMode == chosen);
-            }
-        }
-
-        private void SetListMode(GH_ValueListMode mode)
-        {
-            if (ListMode == mode)
-            {
-                return;
-            }
-            RecordUndoEvent("List mode");
-            ListMode = mode;
-            ExpireSolution(true);
         }
     }
 }
