@@ -119,11 +119,64 @@ namespace Grasshopper.Kernel
             return list.Count - 1;
         }
 
-        public class GH_InputParamManager
+        /// <summary>
+        /// Adds parameters to one side of a component; the built-in kinds hold raw values.
+        /// </summary>
+        public abstract class GH_ParamManager
+        {
+            private readonly GH_Component m_owner;
+            private readonly List<IGH_Param> m_list;
+
+            internal GH_ParamManager(GH_Component owner, List<IGH_Param> list)
+            {
+                m_owner = owner;
+                m_list = list;
+            }
+
+            public int AddParameter(IGH_Param parameter, string name, string nickname, string description, GH_ParamAccess access)
+            {
+                return m_owner.AddParam(m_list, parameter, name, nickname, description, access);
+            }
+
+            /// <summary>
+            /// Adds a built-in parameter; a default value given becomes its persistent data.
+            /// </summary>
+            protected int AddBuiltIn(string name, string nickname, string description, GH_ParamAccess access, params object[] default_value)
+            {
+                var param = new GH_BuiltInParam();
+                param.SetPersistentData(default_value);
+                return AddParameter(param, name, nickname, description, access);
+            }
+
+            public int AddNumberParameter(string name, string nickname, string description, GH_ParamAccess access) => AddBuiltIn(name, nickname, description, access);
+
+            public int AddIntegerParameter(string name, string nickname, string description, GH_ParamAccess access) => AddBuiltIn(name, nickname, description, access);
+
+            public int AddTextParameter(string name, string nickname, string description, GH_ParamAccess access) => AddBuiltIn(name, nickname, description, access);
+
+            public int AddBooleanParameter(string name, string nickname, string description, GH_ParamAccess access) => AddBuiltIn(name, nickname, description, access);
+
+            public int AddPointParameter(string name, string nickname, string description, GH_ParamAccess access) => AddBuiltIn(name, nickname, description, access);
+
+            public int AddVectorParameter(string name, string nickname, string description, GH_ParamAccess access) => AddBuiltIn(name, nickname, description, access);
+
+            public int AddPlaneParameter(string name, string nickname, string description, GH_ParamAccess access) => AddBuiltIn(name, nickname, description, access);
+
+            public int AddCurveParameter(string name, string nickname, string description, GH_ParamAccess access) => AddBuiltIn(name, nickname, description, access);
+
+            public int AddGeometryParameter(string name, string nickname, string description, GH_ParamAccess access) => AddBuiltIn(name, nickname, description, access);
+
+            public int AddGenericParameter(string name, string nickname, string description, GH_ParamAccess access) => AddBuiltIn(name, nickname, description, access);
+
+            public int AddColourParameter(string name, string nickname, string description, GH_ParamAccess access) => AddBuiltIn(name, nickname, description, access);
+        }
+
+        public class GH_InputParamManager : GH_ParamManager
         {
             private readonly GH_Component m_owner;
 
             internal GH_InputParamManager(GH_Component owner)
+                : base(owner, owner.Params.Input)
             {
                 m_owner = owner;
             }
@@ -132,144 +185,22 @@ namespace Grasshopper.Kernel
 
             public IGH_Param this[int index] => m_owner.Params.Input[index];
 
-            public int AddParameter(IGH_Param parameter, string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return m_owner.AddParam(m_owner.Params.Input, parameter, name, nickname, description, access);
-            }
+            public int AddNumberParameter(string name, string nickname, string description, GH_ParamAccess access, double default_value) => AddBuiltIn(name, nickname, description, access, default_value);
 
-            /// <summary>
-            /// Adds a built-in parameter; a default value given becomes its persistent data.
-            /// </summary>
-            private int AddBuiltIn(string name, string nickname, string description, GH_ParamAccess access, params object[] default_value)
-            {
-                var param = new GH_BuiltInParam();
-                param.SetPersistentData(default_value);
-                return AddParameter(param, name, nickname, description, access);
-            }
+            public int AddTextParameter(string name, string nickname, string description, GH_ParamAccess access, string default_value) => AddBuiltIn(name, nickname, description, access, default_value);
 
-            public int AddNumberParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(name, nickname, description, access);
-            }
+            public int AddBooleanParameter(string name, string nickname, string description, GH_ParamAccess access, bool default_value) => AddBuiltIn(name, nickname, description, access, default_value);
 
-            public int AddNumberParameter(string name, string nickname, string description, GH_ParamAccess access, double default_value)
-            {
-                return AddBuiltIn(name, nickname, description, access, default_value);
-            }
+            public int AddPointParameter(string name, string nickname, string description, GH_ParamAccess access, Point3d default_value) => AddBuiltIn(name, nickname, description, access, default_value);
 
-            public int AddIntegerParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(name, nickname, description, access);
-            }
-
-            public int AddTextParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(name, nickname, description, access);
-            }
-
-            public int AddTextParameter(string name, string nickname, string description, GH_ParamAccess access, string default_value)
-            {
-                return AddBuiltIn(name, nickname, description, access, default_value);
-            }
-
-            public int AddBooleanParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(name, nickname, description, access);
-            }
-
-            public int AddBooleanParameter(string name, string nickname, string description, GH_ParamAccess access, bool default_value)
-            {
-                return AddBuiltIn(name, nickname, description, access, default_value);
-            }
-
-            public int AddPointParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(name, nickname, description, access);
-            }
-
-            public int AddPointParameter(string name, string nickname, string description, GH_ParamAccess access, Point3d default_value)
-            {
-                return AddBuiltIn(name, nickname, description, access, default_value);
-            }
-
-            public int AddVectorParameter(string name, string nickname, string description, GH_ParamAccess access, Vector3d default_value)
-            {
-                return AddBuiltIn(name, nickname, description, access, default_value);
-            }
-
-            public int AddPlaneParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(name, nickname, description, access);
-            }
-
-            public int AddCurveParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(name, nickname, description, access);
-            }
-
-            public int AddGeometryParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(name, nickname, description, access);
-            }
-
-            public int AddGenericParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(name, nickname, description, access);
-            }
-
-            public int AddColourParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(name, nickname, description, access);
-            }
+            public int AddVectorParameter(string name, string nickname, string description, GH_ParamAccess access, Vector3d default_value) => AddBuiltIn(name, nickname, description, access, default_value);
         }
 
-        public class GH_OutputParamManager
+        public class GH_OutputParamManager : GH_ParamManager
         {
-            private readonly GH_Component m_owner;
-
             internal GH_OutputParamManager(GH_Component owner)
+                : base(owner, owner.Params.Output)
             {
-                m_owner = owner;
-            }
-
-            public int AddParameter(IGH_Param parameter, string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return m_owner.AddParam(m_owner.Params.Output, parameter, name, nickname, description, access);
-            }
-
-            private int AddBuiltIn(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddParameter(new GH_BuiltInParam(), name, nickname, description, access);
-            }
-
-            public int AddNumberParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(name, nickname, description, access);
-            }
-
-            public int AddIntegerParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(name, nickname, description, access);
-            }
-
-            public int AddBooleanParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(name, nickname, description, access);
-            }
-
-            public int AddPointParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(name, nickname, description, access);
-            }
-
-            public int AddVectorParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(name, nickname, description, access);
-            }
-
-            public int AddGenericParameter(string name, string nickname, string description, GH_ParamAccess access)
-            {
-                return AddBuiltIn(name, nickname, description, access);
             }
         }
     }
