@@ -1,3 +1,4 @@
+using Rhino.Geometry;
 using Scissortail.Components.Sequences;
 using Scissortail.Model.Projects;
 using Scissortail.Model.Sequence;
@@ -8,6 +9,9 @@ using ScissortailGH.Params;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
+using Camera = ScissortailGH.Model.Animation.Camera;
+using StudioPoint = STUDIO.Core.Geometry.Point3d;
+using StudioVector = STUDIO.Core.Geometry.Vector3d;
 
 namespace Scissortail.Tests
 {
@@ -157,6 +161,30 @@ namespace Scissortail.Tests
             Solve();
 
             Assert.Null(Out(eval).VolatileData[0]);
+        }
+
+        [Fact]
+        public void CreateStateSequence_BlendsNumbersPointsVectorsPlanesCurvesAndCameras()
+        {
+            var step = Step(0, 10);
+            object Halfway(params object[] states)
+            {
+                var stateSequence = Add(new CreateStateSequence_Component(), states, Out(step));
+                var eval = Add(new EvaluateSequence_Component(), 5, Out(stateSequence));
+                Solve();
+                return Out(eval).VolatileData[0];
+            }
+
+            Assert.Equal(15.0, (double)Halfway(10.0, 20.0), 6);
+            Assert.Equal(new Point3d(5, 0, 0), (Point3d)Halfway(new Point3d(0, 0, 0), new Point3d(10, 0, 0)));
+            Assert.Equal(2.0, ((Vector3d)Halfway(new Vector3d(0, 0, 0), new Vector3d(0, 4, 0))).Y, 6);
+            Assert.Equal(5.0, ((Plane)Halfway(Plane.WorldXY, new Plane(new Point3d(0, 0, 10), Vector3d.XAxis, Vector3d.YAxis))).Origin.Z, 6);
+            var curve = (Curve)Halfway(new LineCurve(new Point3d(0, 0, 0), new Point3d(10, 0, 0)), new LineCurve(new Point3d(0, 10, 0), new Point3d(10, 10, 0)));
+            Assert.Equal(5.0, curve.PointAtStart.Y, 1);
+            var camera = (Camera)Halfway(
+                new GH_Camera(new Camera(new StudioPoint(0, 0, 0), new StudioPoint(0, 1, 0), 20, new StudioVector(0, 0, 1))),
+                new GH_Camera(new Camera(new StudioPoint(10, 0, 0), new StudioPoint(0, 1, 0), 60, new StudioVector(0, 0, 1))));
+            Assert.Equal((5.0, 40.0), (camera.Location.X, camera.LensLength));
         }
 
         [Fact]
