@@ -346,10 +346,9 @@ namespace Rhino.Geometry
             return chain.Count > 2 && Touch(chain[0], chain[chain.Count - 1]);
         }
 
-        /// <summary>Arc-length fraction (0 to 1) of every vertex.</summary>
-        private double[] VertexFractions()
+        /// <summary>Arc-length fraction (0 to 1) of every vertex, from the cumulative lengths.</summary>
+        private static double[] VertexFractions(double[] cumulative)
         {
-            double[] cumulative = CumulativeLengths();
             return cumulative.Select(l => l / cumulative[cumulative.Length - 1]).ToArray();
         }
 
@@ -374,16 +373,16 @@ namespace Rhino.Geometry
             }
             else
             {
+                double[] cumulative0 = curve0.CumulativeLengths();
+                double[] cumulative1 = curve1.CumulativeLengths();
                 var fractions = new List<double>();
-                foreach (double f in curve0.VertexFractions().Concat(curve1.VertexFractions()).OrderBy(f => f))
+                foreach (double f in VertexFractions(cumulative0).Concat(VertexFractions(cumulative1)).OrderBy(f => f))
                 {
                     if (fractions.Count == 0 || f - fractions[fractions.Count - 1] > 1e-9)
                     {
                         fractions.Add(f);
                     }
                 }
-                double[] cumulative0 = curve0.CumulativeLengths();
-                double[] cumulative1 = curve1.CumulativeLengths();
                 a = fractions.Select(f => curve0.PointAtFraction(cumulative0, f)).ToList();
                 b = fractions.Select(f => curve1.PointAtFraction(cumulative1, f)).ToList();
             }

@@ -250,6 +250,23 @@ namespace Rhino.Display
             return new PointF(Clamp(p.X), Clamp(p.Y));
         }
 
+        private static double ScreenDistance(PointF a, PointF b)
+        {
+            return Math.Sqrt((b.X - a.X) * (b.X - a.X) + (b.Y - a.Y) * (b.Y - a.Y));
+        }
+
+        /// <summary>
+        /// The screen box of text of this pixel height: centred on the point when middleJustified,
+        /// otherwise with its lower-left corner there.
+        /// </summary>
+        private static RectangleF TextBox(string text, Point2d point, bool middleJustified, int height, string fontFace)
+        {
+            double width = TextMeasure.Width(text, fontFace, height);
+            double left = middleJustified ? point.X - width / 2 : point.X;
+            double top = middleJustified ? point.Y - height / 2.0 : point.Y - height;
+            return new RectangleF((float)left, (float)top, (float)width, height);
+        }
+
         public void Draw2dLine(System.Drawing.Point from, System.Drawing.Point to, Color color, float thickness)
         {
             using (var pen = new Pen(color, thickness))
@@ -282,10 +299,8 @@ namespace Rhino.Display
             {
                 return;
             }
-            double width = TextMeasure.Width(text, fontface, height);
-            double left = middleJustified ? screenCoordinate.X - width / 2 : screenCoordinate.X;
-            double top = middleJustified ? screenCoordinate.Y - height / 2.0 : screenCoordinate.Y - height;
-            TextMeasure.Draw(m_graphics, text, fontface, height, color, new RectangleF(Clamp(left), Clamp(top), (float)width, height));
+            RectangleF box = TextBox(text, screenCoordinate, middleJustified, height, fontface);
+            TextMeasure.Draw(m_graphics, text, fontface, height, color, new RectangleF(Clamp(box.X), Clamp(box.Y), box.Width, box.Height));
         }
 
         /// <summary>
@@ -294,13 +309,11 @@ namespace Rhino.Display
         /// </summary>
         public Rectangle Measure2dText(string text, Point2d definitionPoint, bool middleJustified, double rotationRadians, int height, string fontFace)
         {
-            double width = TextMeasure.Width(text, fontFace, height);
-            double left = middleJustified ? -width / 2 : 0.0;
-            double top = middleJustified ? -height / 2.0 : -height;
-            int x0 = (int)Math.Round(definitionPoint.X + left);
-            int y0 = (int)Math.Round(definitionPoint.Y + top);
-            int x1 = (int)Math.Round(definitionPoint.X + (left + width));
-            int y1 = (int)Math.Round(definitionPoint.Y + (top + height));
+            RectangleF box = TextBox(text, definitionPoint, middleJustified, height, fontFace);
+            int x0 = (int)Math.Round(box.Left);
+            int y0 = (int)Math.Round(box.Top);
+            int x1 = (int)Math.Round(box.Right);
+            int y1 = (int)Math.Round(box.Bottom);
             return new Rectangle(x0, y1, x1 - x0, -(y1 - y0));
         }
 
@@ -351,7 +364,7 @@ namespace Rhino.Display
             PointF center = Project(point);
             m_viewport.GetCameraFrame(out _, out var right, out _);
             PointF edge = Project(point + right * radius);
-            double r = Math.Sqrt((edge.X - center.X) * (edge.X - center.X) + (edge.Y - center.Y) * (edge.Y - center.Y));
+            double r = ScreenDistance(center, edge);
             using (var path = new GraphicsPath())
             using (var brush = new SolidBrush(fillColor))
             using (var pen = new Pen(strokeColor, strokeWidth))
@@ -370,7 +383,7 @@ namespace Rhino.Display
         {
             PointF origin = Project(textPlane.Origin);
             PointF top = Project(textPlane.Origin + textPlane.YAxis * height);
-            double pixels = Math.Sqrt((top.X - origin.X) * (top.X - origin.X) + (top.Y - origin.Y) * (top.Y - origin.Y));
+            double pixels = ScreenDistance(origin, top);
             if (pixels < 0.5)
             {
                 return;
