@@ -124,7 +124,7 @@ namespace Grasshopper.Kernel
         /// </summary>
         public abstract class GH_ParamManager
         {
-            private readonly GH_Component m_owner;
+            protected readonly GH_Component m_owner;
             private readonly List<IGH_Param> m_list;
 
             internal GH_ParamManager(GH_Component owner, List<IGH_Param> list)
@@ -173,12 +173,9 @@ namespace Grasshopper.Kernel
 
         public class GH_InputParamManager : GH_ParamManager
         {
-            private readonly GH_Component m_owner;
-
             internal GH_InputParamManager(GH_Component owner)
                 : base(owner, owner.Params.Input)
             {
-                m_owner = owner;
             }
 
             public int ParamCount => m_owner.Params.Input.Count;
@@ -258,7 +255,7 @@ namespace Grasshopper.Kernel
         {
             foreach (var item in data)
             {
-                ((IGH_ParamData)m_component.Params.Output[index]).AddData(item);
+                SetData(index, item);
             }
             return true;
         }
