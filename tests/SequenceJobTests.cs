@@ -185,6 +185,9 @@ namespace Scissortail.Tests
                 new GH_Camera(new Camera(new StudioPoint(0, 0, 0), new StudioPoint(0, 1, 0), 20, new StudioVector(0, 0, 1))),
                 new GH_Camera(new Camera(new StudioPoint(10, 0, 0), new StudioPoint(0, 1, 0), 60, new StudioVector(0, 0, 1))));
             Assert.Equal((5.0, 40.0), (camera.Location.X, camera.LensLength));
+
+            step = Add(new CreateStep_Component(), 10, 20, null, null, true);
+            Assert.Null(Halfway(10.0, 20.0));
         }
 
         [Fact]

@@ -206,7 +206,7 @@ namespace Scissortail.Tests
 
         CreateViewportLeader_Component Leader() =>
             Add(new CreateViewportLeader_Component(), new PolylineCurve(new[] { new Point3d(-5, -5, 0), new Point3d(5, -5, 0), new Point3d(5, 5, 0), new Point3d(-5, 5, 0), new Point3d(-5, -5, 0) }),
-                null, "Box", new Point3d(680, 90, 0), null, 30.0);
+                40.0, "Box", new Point3d(680, 90, 0), null, 30.0);
 
         [Fact]
         public void ViewportLeader_DrawsTheTagLeaderAndLabel()
@@ -218,6 +218,8 @@ namespace Scissortail.Tests
             var model = (ViewportLeader)Value<ViewportAnnotation>(leader);
             Assert.NotNull(model.LeaderLine);
             Assert.True(CountPixels(bitmap.Clone(new Rectangle(620, 60, 120, 60), bitmap.PixelFormat), Dark) > 30);
+            // Padding 40 around a 30-pixel text: the label's box runs from y 35 to 145.
+            Assert.True(CountPixels(bitmap.Clone(new Rectangle(620, 33, 120, 5), bitmap.PixelFormat), Dark) > 30);
         }
 
         [Fact]
@@ -300,6 +302,9 @@ namespace Scissortail.Tests
             {
                 var bitmap = Redraw();
                 Assert.True(CountPixels(bitmap.Clone(new Rectangle(30, 30, 300, 150), bitmap.PixelFormat), Dark) > 50);
+                // The title (y 40 to 50), the headers (60 to 85) and the data (95 to 110) share no pixel row.
+                var inked = Enumerable.Range(30, 150).Select(y => CountPixels(bitmap.Clone(new Rectangle(30, y, 300, 1), bitmap.PixelFormat), Dark) > 0).ToList();
+                Assert.Equal(3, inked.Where((ink, i) => ink && (i == 0 || !inked[i - 1])).Count());
             }
             finally
             {

@@ -32,6 +32,8 @@ namespace Scissortail.Model.Animation
     {
       IndexedStates = states.ToList();
       Interpolator = interpolator;
+      NullBeforeStart = sequence.NullBeforeStart;
+      NullAfterEnd = sequence.NullAfterEnd;
     }
 
 

@@ -48,18 +48,21 @@ namespace Scissortail.Model.Annotation
             }
 
             // Rows run down the screen from Location: the title, the headers, then the data, with
-            // Padding between them.
+            // Padding between them. Text rises from its point, so y moves down by a row's own size
+            // before the row is drawn.
             double y = Location.Y;
             if (!string.IsNullOrEmpty(Title))
             {
+                y += TitleSize;
                 display.Draw2dText(Title, Color.Black, new Point2d(Location.X, y), false, (int)TitleSize, FontName);
-                y += TitleSize + Padding;
+                y += Padding;
             }
             foreach (var row in rows)
             {
+                y += row.Size;
                 for (int c = 0; c < columns && c < row.Cells.Count; c++)
                     display.Draw2dText(row.Cells[c], Color.Black, new Point2d(columnX[c], y), false, (int)row.Size, FontName);
-                y += row.Size + Padding;
+                y += Padding;
             }
         }
 

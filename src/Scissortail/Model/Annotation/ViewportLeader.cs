@@ -142,7 +142,8 @@ namespace Scissortail.Model.Annotation
     {
       var newLabel = new ViewportText(Text, LabelLocation, Height, FontName)
       {
-        TextColor = TextColor
+        TextColor = TextColor,
+        Padding = (int)Math.Round(Padding)
       };
       return newLabel;
     }
