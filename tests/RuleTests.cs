@@ -33,6 +33,11 @@ namespace Scissortail.Tests
 
             seq.AddStep(new Step(-5, 40, 1, 1));
             Assert.Equal(new[] { (-5, 40) }, Frames(seq));
+
+            // A step inside a longer one cuts it in two.
+            seq.AddStep(new Step(10, 20, 7, 7));
+            Assert.Equal(new[] { (-5, 10), (10, 20), (20, 40) }, Frames(seq));
+            Assert.Equal(7, seq.GetValueAtFrame(15));
         }
 
         [Fact]
@@ -58,6 +63,7 @@ namespace Scissortail.Tests
             Assert.Equal(1.5625, smooth.GetValueAtFrame(2), 6);
             Assert.Equal(0, smooth.GetValueAtFrame(-3));
             Assert.Equal(10, smooth.GetValueAtFrame(12));
+            Assert.Equal(10, new Step(5, 5, 0, 10).GetValueAtFrame(5));
         }
 
         [Fact]
@@ -82,6 +88,10 @@ namespace Scissortail.Tests
                 SequenceBuilder.CreateMultiStepSequenceByStepLength(new[] { 0, 10, 20 }, new[] { 0.0, 1.0, 0.0 }, null));
             Assert.Equal(0.0, (double)back.GetStateAtFrame(20), 6);
             Assert.Equal(50.0, (double)back.GetStateAtFrame(15), 6);
+
+            var builder = new StateSequenceBuilder();
+            Assert.False(builder.AddItems(new object[] { null, 1.0, null, 2.0 }));
+            Assert.Equal(new object[] { 1.0, 2.0 }, builder.Items);
         }
 
         [Fact]

@@ -75,6 +75,12 @@ namespace Scissortail.Tests
 
             Assert.Equal((5, 15), (Value<ISequence>(shift).StartFrame, Value<ISequence>(shift).EndFrame));
             Assert.Equal(0, Value<ISequence>(step).StartFrame);
+
+            // A shifted state sequence still gives states.
+            var states = Add(new CreateStateSequence_Component(), new object[] { 10.0, 20.0 }, Out(step));
+            var shiftStates = Add(new ShiftSequence_Component(), Out(states), 5);
+            Solve();
+            Assert.Equal(20.0, (double)Value<ISequence>(shiftStates).GetStateAtFrame(15), 6);
         }
 
         [Fact]

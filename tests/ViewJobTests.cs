@@ -56,7 +56,10 @@ namespace Scissortail.Tests
             Assert.NotEqual(before, ScissortailProject.Instance.AnimationModeEnable);
             item.PerformClick();
 
-            Assert.Contains(item, editor.BuildShortcutMenu().Items.OfType<ToolStripItem>());
+            var shortcut = editor.BuildShortcutMenu().Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "Sign In");
+            shortcut.PerformClick();
+            Assert.NotEqual(before, ScissortailProject.Instance.AnimationModeEnable);
+            shortcut.PerformClick();
         }
 
         [Fact]
@@ -128,6 +131,10 @@ namespace Scissortail.Tests
 
             var cam = ((GH_Camera)read.PersistentData.Single()).Value;
             Assert.Equal((1.5, -2.0, 3.0, 0.25, 50.0, 1.0), (cam.Location.X, cam.Location.Y, cam.Location.Z, cam.Target.Y, cam.LensLength, cam.Up.Z));
+
+            var empty = new GH_Camera();
+            Assert.False(empty.IsValid);
+            Assert.NotNull(empty.ToString());
         }
 
         CreateLinearAnnotation_Component Linear() =>
@@ -143,6 +150,7 @@ namespace Scissortail.Tests
             AssertPoint(0, 8, 0, line.PointAtStart);
             AssertPoint(10, 8, 0, line.PointAtEnd);
             Assert.True(CountPixels(Redraw(), Reddish) > 50);
+            Assert.Equal(10, ((Annotation_Param)Out(lin)).ClippingBox.Max.X);
         }
 
         [Fact]
@@ -173,11 +181,15 @@ namespace Scissortail.Tests
         {
             var lin = Linear();
             var anim = Add(new AnimateAnnotation_Component(), 0.5, Out(lin));
+            var other = Add(new AnimateAnnotation_Component(), 0.25, Out(lin));
             Solve();
 
             var a = Value<GH_Annotation>(anim).Annotation;
             Assert.Equal(0.5, a.Status);
             AssertPoint(5, 4, 0, a.ArrowLines.Single().PointAtEnd);
+            // Each animated copy keeps its own status, and the annotation they share keeps its own.
+            Assert.Equal(0.25, Value<GH_Annotation>(other).Annotation.Status);
+            Assert.Equal(1, Value<GH_Annotation>(lin).Annotation.Status);
         }
 
         [Fact]
@@ -191,6 +203,7 @@ namespace Scissortail.Tests
             Assert.Equal("Width", a.Label);
             Assert.Equal(Color.Blue.ToArgb(), a.ArrowLineColor.ToArgb());
             Assert.Equal(8, a.Offset);
+            Assert.NotEqual("Width", Value<GH_Annotation>(lin).Annotation.Label);
         }
 
         [Fact]
@@ -202,11 +215,17 @@ namespace Scissortail.Tests
             Assert.IsType<ViewportText>(Value<ViewportAnnotation>(text));
             var bitmap = Redraw();
             Assert.True(CountPixels(bitmap.Clone(new Rectangle(150, 110, 100, 80), bitmap.PixelFormat), Dark) > 30);
+
+            // A copy Grasshopper makes of the text stops drawing with the component that made it.
+            ((GH_ViewportAnnotation)Out(text).VolatileData[0]).Duplicate();
+            text.ExpireSolution(false);
+            bitmap = Redraw();
+            Assert.Equal(0, CountPixels(bitmap.Clone(new Rectangle(150, 110, 100, 80), bitmap.PixelFormat), Dark));
         }
 
-        CreateViewportLeader_Component Leader() =>
+        CreateViewportLeader_Component Leader(double x = 680, double y = 90) =>
             Add(new CreateViewportLeader_Component(), new PolylineCurve(new[] { new Point3d(-5, -5, 0), new Point3d(5, -5, 0), new Point3d(5, 5, 0), new Point3d(-5, 5, 0), new Point3d(-5, -5, 0) }),
-                40.0, "Box", new Point3d(680, 90, 0), null, 30.0);
+                40.0, "Box", new Point3d(x, y, 0), null, 30.0);
 
         [Fact]
         public void ViewportLeader_DrawsTheTagLeaderAndLabel()
@@ -220,6 +239,13 @@ namespace Scissortail.Tests
             Assert.True(CountPixels(bitmap.Clone(new Rectangle(620, 60, 120, 60), bitmap.PixelFormat), Dark) > 30);
             // Padding 40 around a 30-pixel text: the label's box runs from y 35 to 145.
             Assert.True(CountPixels(bitmap.Clone(new Rectangle(620, 33, 120, 5), bitmap.PixelFormat), Dark) > 30);
+
+            // A label over the tag leaves no leader between them.
+            var overTag = Leader(400, 300);
+            Solve();
+            Redraw();
+            var over = (ViewportLeader)Value<ViewportAnnotation>(overTag);
+            Assert.Single(over.LeaderLine.GetPolyline().Distinct());
         }
 
         [Fact]
@@ -239,8 +265,10 @@ namespace Scissortail.Tests
         [Fact]
         public void AnimateViewportAnnotation_SplitsALeadersStatusBeforeAndAfterItsFirstDraw()
         {
-            var anim = Add(new AnimateViewportAnnotation_Component(), 0.75, Out(Leader()));
+            var leader = Leader();
+            var anim = Add(new AnimateViewportAnnotation_Component(), 0.75, Out(leader));
             Solve();
+            Assert.Equal(1.0, Value<ViewportAnnotation>(leader).Status);
 
             Assert.Empty(anim.RuntimeMessages(GH_RuntimeMessageLevel.Error));
             var model = (ViewportLeader)Value<ViewportAnnotation>(anim);
@@ -267,6 +295,11 @@ namespace Scissortail.Tests
                 Redraw();
                 var moved = Value<Point2d>(toScreen);
                 Assert.NotEqual(new Point2d(400, 300), moved);
+                // A redraw with the camera where it was solves nothing again.
+                int expired = 0;
+                toScreen.SolutionExpired += (sender, e) => expired++;
+                Redraw();
+                Assert.Equal(0, expired);
 
                 var menu = new ContextMenuStrip();
                 toScreen.AppendAdditionalMenuItems(menu);
@@ -295,9 +328,13 @@ namespace Scissortail.Tests
             var corner = view.ActiveViewport.WorldToClient(new Point3d(10, 10, 0));
             Assert.Contains(silhouette, p => p.DistanceTo(new Point3d(corner.X, corner.Y, 0)) < 1e-6);
             Assert.Equal(silhouette.First(), silhouette.Last());
+            var small = new PolylineCurve(new[] { new Point3d(0, 0, 0), new Point3d(0.2, 0, 0), new Point3d(0.2, 0.1, 0) });
+            Assert.Equal(2, new Silhouette_ViewportPolyline(small).GetPolyline().Count);
 
             var table = new Table(new Point2d(40, 40), "Results", new List<string> { "Name", "Frames" }, new List<List<string>> { new List<string> { "Intro", "0-20" } });
             var conduit = new ViewportAnnotation_DisplayConduit(table) { Enabled = true };
+            // A point has no silhouette, and draws nothing.
+            var point = new ViewportAnnotation_DisplayConduit(new Silhouette_ViewportPolyline(new Rhino.Geometry.Point(new Point3d(0, 0, 0)))) { Enabled = true };
             try
             {
                 var bitmap = Redraw();
@@ -309,6 +346,7 @@ namespace Scissortail.Tests
             finally
             {
                 conduit.Enabled = false;
+                point.Enabled = false;
             }
         }
     }

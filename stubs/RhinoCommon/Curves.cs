@@ -244,12 +244,17 @@ namespace Rhino.Geometry
 
         /// <summary>
         /// Parameters at every segmentLength of arc length along the curve; with includeEnds the
-        /// start and end parameters are included too.
+        /// start and end parameters are included too. Null for a curve shorter than segmentLength,
+        /// as the host gives.
         /// </summary>
         public double[] DivideByLength(double segmentLength, bool includeEnds)
         {
             double[] cumulative = CumulativeLengths();
             double total = cumulative[cumulative.Length - 1];
+            if (total < segmentLength)
+            {
+                return null;
+            }
             Interval domain = Domain;
             var result = new List<double>();
             if (includeEnds)

@@ -234,7 +234,7 @@ namespace Rhino.Geometry
         /// <summary>T1 - T0, negative for a decreasing interval.</summary>
         public double Length => T1 - T0;
 
-        internal double Mid => (T0 + T1) / 2.0;
+        public double Mid => (T0 + T1) / 2.0;
     }
 
     public struct Plane
@@ -425,9 +425,9 @@ namespace Rhino.Geometry
             Y = height;
         }
 
-        internal Plane Plane { get; }
-        internal Interval X { get; }
-        internal Interval Y { get; }
+        public Plane Plane { get; }
+        public Interval X { get; }
+        public Interval Y { get; }
 
         public Point3d Center => Plane.PointAt(X.Mid, Y.Mid);
 
@@ -467,6 +467,12 @@ namespace Rhino.Geometry
 
         public Point3d Min { get; }
         public Point3d Max { get; }
+
+        /// <summary>Whether the point lies in the box or on its faces.</summary>
+        public bool Contains(Point3d point)
+        {
+            return point.X >= Min.X && point.X <= Max.X && point.Y >= Min.Y && point.Y <= Max.Y && point.Z >= Min.Z && point.Z <= Max.Z;
+        }
 
         /// <summary>The eight corners: the bottom four (Z = Min.Z) then the top four.</summary>
         public Point3d[] GetCorners()

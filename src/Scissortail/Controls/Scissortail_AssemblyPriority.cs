@@ -72,8 +72,9 @@ namespace Scissortail.Controls
 
     private void GH_DocumentEditor_AggregateShortcutMenuItems(object sender, GH_MenuShortcutEventArgs e)
     {
-      // The same toggle item instance is appended to every right-click menu.
-      e.AppendItem(toggleAnimationMode_ToolStripMenuItem);
+      // An item belongs to one menu, so every right-click menu gets its own item with the same
+      // text and toggle, and the main menu keeps its item.
+      e.AppendItem(new ToolStripMenuItem(toggleAnimationMode_ToolStripMenuItem.Text, null, toggleAnimationMode_ToolStripMenuItem_Click));
     }
 
 

@@ -18,9 +18,9 @@ namespace Scissortail.Params
         public bool IsPreviewCapable { get; } = true;
 
         /// <summary>
-        /// This is never assigned, so it holds the default bounding box.
+        /// The box around every annotation this parameter holds.
         /// </summary>
-        public BoundingBox ClippingBox { get; }
+        public BoundingBox ClippingBox => Preview_ComputeClippingBox();
 
         public void DrawViewportMeshes(IGH_PreviewArgs args)
         {

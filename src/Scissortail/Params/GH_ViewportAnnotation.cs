@@ -48,9 +48,9 @@ namespace Scissortail.Params
 
         public override IGH_Goo Duplicate()
         {
-            // A duplicate gets its own enabled conduit but no creator, so nothing turns that
-            // conduit off.
-            return new GH_ViewportAnnotation(Value,null);
+            // A duplicate holds the same annotation but no conduit of its own: the original's
+            // conduit draws it, and is turned off with its creator.
+            return new GH_ViewportAnnotation { Value = Value };
         }
 
 

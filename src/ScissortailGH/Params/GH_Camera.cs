@@ -13,9 +13,9 @@ namespace ScissortailGH.Params
     public class GH_Camera : GH_Goo<Camera>
     {
         /// <summary>
-        /// Every instance reports itself as valid, including one whose Value is null.
+        /// Valid only while it holds a camera.
         /// </summary>
-        public override bool IsValid => true;
+        public override bool IsValid => Value != null;
         public override string TypeName => "Scissortail Camera";
         public override string TypeDescription => "Scissortail Camera";
         public GH_Camera()
@@ -36,7 +36,7 @@ namespace ScissortailGH.Params
 
         public override string ToString()
         {
-            return Value.ToString();
+            return Value == null ? "Null" : Value.ToString();
         }
 
         /// <summary>

@@ -2,6 +2,7 @@
 // set by hand, wires to source parameters, and the volatile data of the last solution.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using GH_IO.Serialization;
 using Grasshopper.Kernel.Types;
@@ -152,6 +153,15 @@ namespace Grasshopper.Kernel
         void IGH_ParamData.AddData(object item)
         {
             m_volatile.Add(item);
+        }
+
+        /// <summary>
+        /// The box around the clipping boxes of every previewable item of the volatile data.
+        /// </summary>
+        protected Rhino.Geometry.BoundingBox Preview_ComputeClippingBox()
+        {
+            var boxes = m_volatile.OfType<IGH_PreviewData>().Select(data => data.ClippingBox);
+            return new Rhino.Geometry.BoundingBox(boxes.SelectMany(box => new[] { box.Min, box.Max }));
         }
 
         /// <summary>

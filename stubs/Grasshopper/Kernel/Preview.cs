@@ -29,6 +29,8 @@ namespace Grasshopper.Kernel
     /// </summary>
     public interface IGH_PreviewData
     {
+        Rhino.Geometry.BoundingBox ClippingBox { get; }
+
         void DrawViewportWires(GH_PreviewWireArgs args);
 
         void DrawViewportMeshes(GH_PreviewMeshArgs args);

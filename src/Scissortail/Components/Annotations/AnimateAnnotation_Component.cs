@@ -39,9 +39,8 @@ namespace Scissortail.Components.Annotations
                 return;
             }
 
-            // The status is set on the incoming annotation object itself, not on a copy, so every
-            // holder of that object sees the new value.
-            var annot = annotation.Annotation;
+            // The status is set on a copy, so other holders of the incoming annotation keep theirs.
+            var annot = annotation.Annotation?.Duplicate();
             if (annot != null)
             {
                 // The status is not clamped here, so values outside 0 to 1 pass through unchanged.

@@ -70,9 +70,9 @@ namespace Scissortail.Components.Annotations
             // The annotation input is the only required one; without it nothing is output.
             if (!DA.GetData(0, ref inputWrapper)) return;
 
-            // The incoming annotation is changed in place and then rewrapped, so the same object
-            // reaches both the upstream and downstream wires.
-            var input = inputWrapper.Annotation;
+            // A copy of the incoming annotation is changed and wrapped, so the upstream wire keeps
+            // its own.
+            var input = inputWrapper.Annotation?.Duplicate();
 
             // An empty wrapper yields a null output rather than an error.
             if (input == null)

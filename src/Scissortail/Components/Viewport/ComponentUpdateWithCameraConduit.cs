@@ -19,11 +19,22 @@ namespace Scissortail.Components.Viewport
     }
 
 
+    /// <summary>
+    /// The active view's camera when the component was last expired.
+    /// </summary>
+    (Point3d, Point3d, Vector3d, double) m_camera;
+
     protected override void DrawForeground(DrawEventArgs e)
     {
-      // This expires the solution on every foreground draw. If that recompute triggers another
-      // redraw, the two keep repeating while the conduit is enabled.
-      Component.ExpireSolution(true);
+      // Only a moved camera in the active view, which the component reads, expires the solution,
+      // so the redraw that the recompute brings finds the camera unchanged and stops there.
+      var viewport = RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport;
+      var camera = (viewport.CameraLocation, viewport.CameraTarget, viewport.CameraUp, viewport.Camera35mmLensLength);
+      if (!camera.Equals(m_camera))
+      {
+        m_camera = camera;
+        Component.ExpireSolution(true);
+      }
       base.DrawForeground(e);
     }
   }

@@ -44,10 +44,10 @@ namespace Scissortail.Model.Animation
     {
       var curStep = GetStepAtFrame(frame);
       // Step start and end values are rounded to state indices and wrapped by StateCount, so a
-      // value of 5 with 3 states picks index 2. An empty state list throws here, because the
-      // modulo divides by zero.
-      var k1 = (int)Math.Round(curStep.StartValue) % StateCount;
-      var k2 = (int)Math.Round(curStep.EndValue) % StateCount;
+      // value of 5 with 3 states picks index 2, and -1 picks index 2 too. An empty state list
+      // throws here, because the modulo divides by zero.
+      var k1 = ((int)Math.Round(curStep.StartValue) % StateCount + StateCount) % StateCount;
+      var k2 = ((int)Math.Round(curStep.EndValue) % StateCount + StateCount) % StateCount;
 
       var t = GetReparameterizedStepValue(curStep, frame);
       return Interpolator.Interpolate(IndexedStates[k1], IndexedStates[k2], t);
@@ -72,6 +72,15 @@ namespace Scissortail.Model.Animation
       }
 
       return status;
+    }
+
+
+    /// <summary>
+    /// A copy that keeps the states, so a shifted or scaled copy still gives states.
+    /// </summary>
+    public override ISequence Copy()
+    {
+      return new StateSequence<T>(IndexedStates, Interpolator, base.Copy());
     }
 
 

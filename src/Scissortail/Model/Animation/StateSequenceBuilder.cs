@@ -120,7 +120,7 @@ namespace Scissortail.Model.Animation
       }
 
       // Null, or anything that cannot be converted, is passed through unchanged for ValidType to
-      // judge.
+      // judge; a null is rejected there.
       return item;
     }
 
@@ -128,9 +128,13 @@ namespace Scissortail.Model.Animation
 
     bool ValidType(object item)
     {
+      if (item == null)
+      {
+        return false;
+      }
+
       if (Type == null)
       {
-        // This throws if the first item is null, because there is no type to read.
         var baseType = item.GetType();
 
         // Map curves to curves

@@ -15,9 +15,9 @@ namespace Scissortail.Model.Annotation
         double _status = 1;
         public abstract BoundingBox BoundingBox { get; }
 
-        public List<Curve> GuideLines { get; } = new List<Curve>();
-        public List<Curve> ArrowLines { get; } = new List<Curve>();
-        public List<Point3d> PreviewPoints { get; } = new List<Point3d>();
+        public List<Curve> GuideLines { get; private set; } = new List<Curve>();
+        public List<Curve> ArrowLines { get; private set; } = new List<Curve>();
+        public List<Point3d> PreviewPoints { get; private set; } = new List<Point3d>();
 
         /// <summary>
         /// Distance of the dimension line from the measured geometry, in model units.
@@ -53,6 +53,19 @@ namespace Scissortail.Model.Annotation
         protected Annotation()
         {
 
+        }
+
+        /// <summary>
+        /// A copy with lists of its own, so a component can set its status or options without
+        /// changing the annotation other components hold.
+        /// </summary>
+        public Annotation Duplicate()
+        {
+            var copy = (Annotation)MemberwiseClone();
+            copy.GuideLines = new List<Curve>(GuideLines);
+            copy.ArrowLines = new List<Curve>(ArrowLines);
+            copy.PreviewPoints = new List<Point3d>(PreviewPoints);
+            return copy;
         }
 
         public virtual void Compute()

@@ -228,9 +228,9 @@ namespace Scissortail.Model.Annotation
       var leaderCurve = new PolylineCurve(leaderLine);
 
       var labelRect = Label.GetRectangle3d(display);
-      // Parameters from both crossings, with the label box and with the tag outline, are measured
-      // on the same leader polyline. Splitting at all of them leaves the outside part of the
-      // leader as one of the pieces.
+      // Parameters from all crossings, with the label box and with the tag outline, are measured
+      // on the same leader polyline. Splitting at all of them leaves each piece wholly inside or
+      // outside each box.
       var intersections = Intersection.CurveCurve(leaderCurve, new PolylineCurve(labelRect.ToPolyline()), tol, tol);
       var intersectionsRev = Intersection.CurveCurve(new PolylineCurve(leaderLine), new PolylineCurve(Tag.GetPolyline()), tol, tol);
 
@@ -252,10 +252,13 @@ namespace Scissortail.Model.Annotation
       }
 
       var splitLine = new PolylineCurve(leaderLine).Split(parameters);
-      // This assumes exactly two cut points, which gives three pieces with the middle one between
-      // the boxes. More or fewer intersections change which piece index 1 is, or leave it missing
-      // altogether.
-      splitLine[1].TryGetPolyline(out var newLeaderLine);
+      // The leader is the last piece outside both boxes, the one that leaves the tag for the
+      // label. Boxes that overlap leave no such piece, and the leader shrinks to the label centre.
+      var tagBox = new BoundingBox(Tag.GetPolyline());
+      var labelBox = new BoundingBox(labelRect.ToPolyline());
+      var leader = splitLine.LastOrDefault(c => !tagBox.Contains(c.PointAt(c.Domain.Mid)) && !labelBox.Contains(c.PointAt(c.Domain.Mid)));
+      var newLeaderLine = new Polyline { startPoint, startPoint };
+      leader?.TryGetPolyline(out newLeaderLine);
 
       return new ViewportPolyline(newLeaderLine)
       {

@@ -39,7 +39,7 @@ namespace Scissortail.Model.Sequence
                     foreach (var step in s.Steps)
                         AddStep((Step)step.Copy());
         }
-        public ISequence Copy()
+        public virtual ISequence Copy()
         {
             // Steps are copied so shifting or scaling the copy leaves this sequence untouched.
             return new Sequence(Steps.Select(s => s.Copy())) { NullBeforeStart=NullBeforeStart, NullAfterEnd=NullAfterEnd };
@@ -80,9 +80,18 @@ namespace Scissortail.Model.Sequence
 
                 // A step wholly inside the new one is dropped; one overlapping at an edge is cut
                 // back to the boundary and keeps the value it had there, so the curve does not
-                // jump.
+                // jump. A longer step around the new one is cut in two the same way.
                 if (startsInStep && endsInStep)
                     Steps.RemoveAt(i);
+                else if (Steps[i].StartFrame < step.StartFrame && Steps[i].EndFrame > step.EndFrame)
+                {
+                    var after = (Step)Steps[i].Copy();
+                    after.StartFrame = step.EndFrame;
+                    after.StartValue = Steps[i].GetValueAtFrame(step.EndFrame);
+                    Steps[i].EndValue = Steps[i].GetValueAtFrame(step.StartFrame);
+                    Steps[i].EndFrame = step.StartFrame;
+                    Steps.Insert(i + 1, after);
+                }
                 else if (endsInStep)
                 {
                     var startValue = Steps[i].GetValueAtFrame(step.StartFrame);

@@ -52,7 +52,10 @@ namespace Scissortail.Model.Sequence
         }
         private double GetFactorAtFrame(int frame)
         {
-            // A zero-length step divides by zero here, giving infinity or NaN before the clamp.
+            // A zero-length step has reached its end value at its frame; any other step divides
+            // here, giving a factor outside 0 to 1 beyond its ends.
+            if (Duration == 0)
+                return frame < StartFrame ? 0 : 1;
             return (double)(frame - StartFrame) / (double)Duration;
         }
         private double GetInterpolatedValue(double f)

@@ -36,6 +36,8 @@ namespace Scissortail.Model.Viewport
             pt3ds.AddRange(viewportP2ds.Select(p => new Point(new Point3d(p.X, p.Y, 0))));
 
             Rectangle3d rectangle = STUDIO.RhinoCommon.RhinoGeometryExtensions.RectangleExtensions.GetBoundingRectangle(Plane.WorldXY, pt3ds);
+            // Padding widens the rectangle on every side.
+            rectangle = new Rectangle3d(rectangle.Plane, new Interval(rectangle.X.T0 - Padding, rectangle.X.T1 + Padding), new Interval(rectangle.Y.T0 - Padding, rectangle.Y.T1 + Padding));
             var pl = rectangle.ToPolyline();
             return pl;
 

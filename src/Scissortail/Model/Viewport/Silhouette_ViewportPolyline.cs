@@ -26,12 +26,12 @@ namespace Scissortail.Model.Viewport
         public override Polyline GetPolyline()
         {
             Silhouette[] silhouettes = Silhouette.Compute(Geometry, Rhino.Geometry.SilhouetteType.Boundary, CurrentViewport, Tolerance, RhinoDoc.ActiveDoc.ModelAngleToleranceRadians);
-            List<LineCurve> lines = new List<LineCurve>();
+            List<Curve> lines = new List<Curve>();
             foreach (Silhouette silhouette in silhouettes)
             {
-                // Each silhouette curve is reduced to a straight line between its endpoints before
-                // joining.
-                if (silhouette.Curve != null) lines.Add(new LineCurve(silhouette.Curve.PointAtStart, silhouette.Curve.PointAtEnd));
+                // Each silhouette curve is joined as it is, so curved and closed outlines keep
+                // their shape.
+                if (silhouette.Curve != null) lines.Add(silhouette.Curve);
             }
             Curve[] curves = Curve.JoinCurves(lines);
             // With no joined curve there is nothing to draw, and Draw skips a null polyline.

@@ -33,8 +33,11 @@ namespace Scissortail.Model.Viewport
 
         public override void Draw(DisplayPipeline display)
         {
-            // The polyline is rebuilt on every draw, so subclasses follow camera changes.
-            var polyline = Animator.Animate(GetPolyline(), Status);
+            // The polyline is rebuilt on every draw, so subclasses follow camera changes. Without
+            // one, as for a geometry with no silhouette, nothing is drawn.
+            var polyline = GetPolyline();
+            if (polyline == null) return;
+            polyline = Animator.Animate(polyline, Status);
             if (polyline == null) return;
             for (int i = 0; i < polyline.Count - 1; i++)
             {
@@ -50,8 +53,8 @@ namespace Scissortail.Model.Viewport
         protected static Polyline ConvertToPolyline(Curve curve)
         {
             // The curve is sampled every 1 model unit, so the point count grows with the curve
-            // length.
-            var lengths = curve.DivideByLength(1, true);
+            // length; a curve shorter than that has no division and keeps only its ends.
+            var lengths = curve.DivideByLength(1, true) ?? new[] { curve.Domain.T0, curve.Domain.T1 };
             return new Polyline(lengths.Select(l => curve.PointAt(l)));
         }
 
