@@ -254,9 +254,13 @@ namespace Scissortail.Model.Annotation
       var splitLine = new PolylineCurve(leaderLine).Split(parameters);
       // The leader is the last piece outside both boxes, the one that leaves the tag for the
       // label. Boxes that overlap leave no such piece, and the leader shrinks to the label centre.
-      var tagBox = new BoundingBox(Tag.GetPolyline());
+      var tagBox = new BoundingBox(polyline);
       var labelBox = new BoundingBox(labelRect.ToPolyline());
-      var leader = splitLine.LastOrDefault(c => !tagBox.Contains(c.PointAt(c.Domain.Mid)) && !labelBox.Contains(c.PointAt(c.Domain.Mid)));
+      var leader = splitLine.LastOrDefault(c =>
+      {
+        var middle = c.PointAt(c.Domain.Mid);
+        return !tagBox.Contains(middle) && !labelBox.Contains(middle);
+      });
       var newLeaderLine = new Polyline { startPoint, startPoint };
       leader?.TryGetPolyline(out newLeaderLine);
 
