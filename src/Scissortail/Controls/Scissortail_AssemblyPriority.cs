@@ -86,7 +86,7 @@ namespace Scissortail.Controls
     {
       get
       {
-        var Items = new List<ToolStripMenuItem>();
+        var items = new List<ToolStripMenuItem>();
 
         // Toggle Animation Mode
         toggleAnimationMode_ToolStripMenuItem = new ToolStripMenuItem();
@@ -94,9 +94,9 @@ namespace Scissortail.Controls
         toggleAnimationMode_ToolStripMenuItem.Size = new Size(265, 30);
         toggleAnimationMode_ToolStripMenuItem.Text = "Sign In";
         toggleAnimationMode_ToolStripMenuItem.Click += toggleAnimationMode_ToolStripMenuItem_Click;
-        Items.Add(toggleAnimationMode_ToolStripMenuItem);
+        items.Add(toggleAnimationMode_ToolStripMenuItem);
 
-        return Items;
+        return items;
       }
     }
 

@@ -54,9 +54,9 @@ namespace ScissortailGH.Params
                 return true;
             }
 
-            if (source is GH_Number dbl)
+            if (source is GH_Number ghNumber)
             {
-                Value = (int)dbl.Value;
+                Value = (int)ghNumber.Value;
                 return true;
             }
 
@@ -95,21 +95,21 @@ namespace ScissortailGH.Params
             
             // Plain strings follow the same order as GH_String: library name first, then integer,
             // then decimal text.
-            if (source is string str_)
+            if (source is string text)
             {
-                if (ScissortailProject.Instance.Library.Frames.TryGetValue(str_, out int value))
+                if (ScissortailProject.Instance.Library.Frames.TryGetValue(text, out int value))
                 {
                     Value = value;
                     return true;
                 }
                 
-                if (int.TryParse(str_, out int number))
+                if (int.TryParse(text, out int number))
                 {
                     Value = number;
                     return true;
                 }
                 
-                if (double.TryParse(str_, out double dNumber))
+                if (double.TryParse(text, out double dNumber))
                 {
                     Value = (int)dNumber;
                     return true;

@@ -61,7 +61,7 @@ namespace Scissortail.Model.Annotation
             }
         }
     }
-    public static class Point3dExtensions
+    public static class Point2dExtensions
     {
         public static System.Drawing.Point ToPoint(this Point2d pt)
         {

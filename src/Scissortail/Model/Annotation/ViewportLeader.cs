@@ -129,8 +129,8 @@ namespace Scissortail.Model.Annotation
       var intervalY = (Math.Abs(screenRectangle.Height) + (2 * Padding)).Centered();
 
       var screenPlane = new Plane(LabelLocation.ToPoint3d(), Vector3d.XAxis, Vector3d.YAxis);
-      var _boundingRect = new Rectangle3d(screenPlane, intervalX, intervalY);
-      return new ViewportPolyline(_boundingRect.ToPolyline());
+      var boundingRect = new Rectangle3d(screenPlane, intervalX, intervalY);
+      return new ViewportPolyline(boundingRect.ToPolyline());
     }
 
 
@@ -231,21 +231,21 @@ namespace Scissortail.Model.Annotation
       // Parameters from all crossings, with the label box and with the tag outline, are measured
       // on the same leader polyline. Splitting at all of them leaves each piece wholly inside or
       // outside each box.
-      var intersections = Intersection.CurveCurve(leaderCurve, new PolylineCurve(labelRect.ToPolyline()), tol, tol);
-      var intersectionsRev = Intersection.CurveCurve(new PolylineCurve(leaderLine), new PolylineCurve(Tag.GetPolyline()), tol, tol);
+      var labelIntersections = Intersection.CurveCurve(leaderCurve, new PolylineCurve(labelRect.ToPolyline()), tol, tol);
+      var tagIntersections = Intersection.CurveCurve(new PolylineCurve(leaderLine), new PolylineCurve(Tag.GetPolyline()), tol, tol);
 
       var parameters = new List<double>();
-      if (intersections.Any())
+      if (labelIntersections.Any())
       {
-        foreach (var i in intersections)
+        foreach (var i in labelIntersections)
         {
           parameters.Add(i.ParameterA);
         }
       }
 
-      if (intersectionsRev.Any())
+      if (tagIntersections.Any())
       {
-        foreach (var i in intersectionsRev)
+        foreach (var i in tagIntersections)
         {
           parameters.Add(i.ParameterA);
         }

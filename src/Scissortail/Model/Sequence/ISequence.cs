@@ -21,8 +21,8 @@ namespace Scissortail.Model.Sequence
         public bool NullBeforeStart { get; set; }
         public bool NullAfterEnd { get; set; }
 
-        public double GetValueAtFrame(int frane);
-        public object GetStateAtFrame(int frane);
+        public double GetValueAtFrame(int frame);
+        public object GetStateAtFrame(int frame);
         public Step GetStepAtFrame(int frame);
         public bool HasValueAtFrame(int frame);
 

@@ -29,13 +29,13 @@ namespace Scissortail.Model.Viewport
             // The box is aligned to world XY, so all eight corners are projected before fitting
             // the rectangle.
             var boundingBox = Geometry.GetBoundingBox(plane);
-            var viewportP2ds = boundingBox.GetCorners().Select(p => WorldToViewport(p)).ToList();
-            var pt3ds = new List<Point>();
+            var viewportPoints = boundingBox.GetCorners().Select(p => WorldToViewport(p)).ToList();
+            var points = new List<Point>();
             // Projected screen coordinates are placed at Z 0 so the rectangle can be fitted in the
             // XY plane.
-            pt3ds.AddRange(viewportP2ds.Select(p => new Point(new Point3d(p.X, p.Y, 0))));
+            points.AddRange(viewportPoints.Select(p => new Point(new Point3d(p.X, p.Y, 0))));
 
-            Rectangle3d rectangle = STUDIO.RhinoCommon.RhinoGeometryExtensions.RectangleExtensions.GetBoundingRectangle(Plane.WorldXY, pt3ds);
+            Rectangle3d rectangle = STUDIO.RhinoCommon.RhinoGeometryExtensions.RectangleExtensions.GetBoundingRectangle(Plane.WorldXY, points);
             // Padding widens the rectangle on every side.
             rectangle = new Rectangle3d(rectangle.Plane, new Interval(rectangle.X.T0 - Padding, rectangle.X.T1 + Padding), new Interval(rectangle.Y.T0 - Padding, rectangle.Y.T1 + Padding));
             var pl = rectangle.ToPolyline();
