@@ -82,7 +82,7 @@ namespace Scissortail.Params
             foreach(Point3d point in Annotation.PreviewPoints) {
                 // Point size grows with Status, e.g. radius 4 at status 0.5 gives 2.
                 float size = (float)(Annotation.PointRadius * status);
-                args.Pipeline.DrawPoint(point, Annotation.PointStyle, Annotation.PointColor, Annotation.PointColor,size, size, size,(float)2 * (float)Math.PI, false, false);
+                args.Pipeline.DrawPoint(point, Annotation.PointStyle, Annotation.PointColor, Annotation.PointColor,size, size, size,2 * (float)Math.PI, false, false);
             }
 
             var newPlane = new Plane(threeDPlane);

@@ -63,8 +63,7 @@ namespace ScissortailGH.Params
             var s = reader.GetString("value");
             // Documents saved before this format, or with a damaged string, make the deserializer
             // throw instead of returning false.
-            Camera value = JsonSerializer.Deserialize<Camera>(s);
-            Value = value;
+            Value = JsonSerializer.Deserialize<Camera>(s);
             return true;
         }
 

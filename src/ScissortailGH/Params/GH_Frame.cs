@@ -39,18 +39,16 @@ namespace ScissortailGH.Params
                 return false;
             }
 
-            if (source is int)
+            if (source is int intValue)
             {
-                int value = (int)source;
-                Value = value;
+                Value = intValue;
                 return true;
             }
 
-            if (source is double)
+            if (source is double doubleValue)
             {
-                double value = (double)source;
                 // The cast to int truncates toward zero, so 12.9 becomes 12 and -2.5 becomes -2.
-                Value = (int)value;
+                Value = (int)doubleValue;
                 return true;
             }
 

@@ -56,9 +56,7 @@ namespace Scissortail.Components.Annotations
             var outlineAnno = new Outline(cPt, polyline);
             // Unlike the other annotation components, this wrapper also receives the component
             // instance.
-            var wrapper = new Params.GH_ViewportAnnotation(outlineAnno, this);
-
-            DA.SetData(0, wrapper);
+            DA.SetData(0, new GH_ViewportAnnotation(outlineAnno, this));
         }
 
         protected override System.Drawing.Bitmap Icon => null;

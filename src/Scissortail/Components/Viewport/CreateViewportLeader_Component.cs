@@ -82,9 +82,7 @@ namespace Scissortail.Components.Viewport
         Height = (int)Math.Round(height)
       };
 
-      var wrappedText = new GH_ViewportAnnotation(vpLeader, this);
-
-      DA.SetData(0, wrappedText);
+      DA.SetData(0, new GH_ViewportAnnotation(vpLeader, this));
     }
 
 

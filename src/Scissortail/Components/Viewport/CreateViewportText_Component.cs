@@ -78,19 +78,14 @@ namespace Scissortail.Components.Viewport
       DA.GetData(5, ref drawBorder);
       DA.GetData(6, ref drawFill);
 
-      // Convert height to int
-      var iHeight = (int)Math.Round(height);
-
-      var viewportText = new ViewportText(text, new Point2d(point.X, point.Y), iHeight, font)
+      var viewportText = new ViewportText(text, new Point2d(point.X, point.Y), (int)Math.Round(height), font)
       {
         Padding = (int)Math.Round(padding),
         DrawBorder = drawBorder,
         DrawFill = drawFill
       };
 
-      var wrappedText = new GH_ViewportAnnotation(viewportText, this);
-
-      DA.SetData(0, wrappedText);
+      DA.SetData(0, new GH_ViewportAnnotation(viewportText, this));
     }
 
 

@@ -55,8 +55,8 @@ namespace Scissortail.Model.Annotation
             double lineLength = (Offset + 2) * Status;
             Line ln1 = new Line(P0, v1, lineLength);
             Line ln2 = new Line(P0, animatedTangent, lineLength);
-            GuideLines.Add(ln1.ToNurbsCurve() as Curve);
-            GuideLines.Add(ln2.ToNurbsCurve() as Curve);
+            GuideLines.Add(ln1.ToNurbsCurve());
+            GuideLines.Add(ln2.ToNurbsCurve());
 
             double arcRadius = Offset * Status;
             Plane plane = new Plane(P0, P1, P2);

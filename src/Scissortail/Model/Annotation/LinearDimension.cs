@@ -74,8 +74,8 @@ namespace Scissortail.Model.Annotation
             double glLength1 = (p1.DistanceTo(tp1) + 1) * Status;
             Line gl1 = new Line(P0, Plane.YAxis, glLength);
             Line gl2 = new Line(p1, Plane.YAxis, glLength1);
-            GuideLines.Add(gl1.ToNurbsCurve() as Curve);
-            GuideLines.Add(gl2.ToNurbsCurve() as Curve);
+            GuideLines.Add(gl1.ToNurbsCurve());
+            GuideLines.Add(gl2.ToNurbsCurve());
 
             // Text
             double textLength = TextOffset * Status;

@@ -56,7 +56,7 @@ namespace Scissortail.Model.Sequence
             // here, giving a factor outside 0 to 1 beyond its ends.
             if (Duration == 0)
                 return frame < StartFrame ? 0 : 1;
-            return (double)(frame - StartFrame) / (double)Duration;
+            return (double)(frame - StartFrame) / Duration;
         }
         private double GetInterpolatedValue(double f)
         {

@@ -38,8 +38,7 @@ namespace Scissortail.Model.Viewport
             Rectangle3d rectangle = STUDIO.RhinoCommon.RhinoGeometryExtensions.RectangleExtensions.GetBoundingRectangle(Plane.WorldXY, points);
             // Padding widens the rectangle on every side.
             rectangle = new Rectangle3d(rectangle.Plane, new Interval(rectangle.X.T0 - Padding, rectangle.X.T1 + Padding), new Interval(rectangle.Y.T0 - Padding, rectangle.Y.T1 + Padding));
-            var pl = rectangle.ToPolyline();
-            return pl;
+            return rectangle.ToPolyline();
 
         }
     }

@@ -63,8 +63,7 @@ namespace ScissortailGH.Components.Project
             // library throws here.
             foreach (var key in ScissortailProject.Instance.Library.Sequences.Keys.OrderBy(f => ScissortailProject.Instance.Library.GetSequence(f).StartFrame).ToList())
             {
-                var name = key;
-                ListItems.Add(new GH_ValueListItem(name, $"\"{key}\""));
+                ListItems.Add(new GH_ValueListItem(key, $"\"{key}\""));
             }
 
             var itemValues = ListItems.Select(i => i.Value.ToString()).ToList();
