@@ -283,18 +283,12 @@ namespace Scissortail.Model.Annotation
         return;
       }
 
-      // SECTION 1 
+      // The 0–1 status is split into three parts of the timeline. The Tag draws over 0–0.25, the
+      // leader over 0.25–0.5 and the label over 0.5–1. For example, a status of 0.75 gives a label
+      // status of 0.5.
       Tag.Status = status.Remap(new Interval(0, 0.25), new Interval(0, 1));
-
-      // SECTION 2
       LeaderLine.Status = status.Remap(new Interval(0.25, 0.5), new Interval(0, 1));
-
-      // SECTION 3
-      var labelStatus = status.Remap(new Interval(0.5, 1), new Interval(0, 1));
-      // The 0–1 status is split into thirds of the timeline. The Tag draws over 0–0.25, the leader
-      // over 0.25–0.5 and the label over 0.5–1. For example, a status of 0.75 gives a label status
-      // of 0.5.
-      Label.Status = labelStatus;
+      Label.Status = status.Remap(new Interval(0.5, 1), new Interval(0, 1));
 
       base.UpdateChildrenStatus(status);
     }
