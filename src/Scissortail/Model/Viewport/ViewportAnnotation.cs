@@ -86,9 +86,9 @@ namespace Scissortail.Model.Viewport
             // The rectangle is centred on the given point in both directions.
             return new Rectangle3d(plane, ((double)width).Centered(), ((double)height).Centered());
         }
-        public Color SetTransparency(int A, Color color)
+        public Color SetTransparency(int alpha, Color color)
         {
-            return Color.FromArgb(A, color.R, color.G, color.B);
+            return Color.FromArgb(alpha, color.R, color.G, color.B);
         }
     }
 }
