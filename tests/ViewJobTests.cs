@@ -268,7 +268,6 @@ namespace Scissortail.Tests
             var leader = Leader();
             var anim = Add(new AnimateViewportAnnotation_Component(), 0.75, Out(leader));
             Solve();
-            Assert.Equal(1.0, Value<ViewportAnnotation>(leader).Status);
 
             Assert.Empty(anim.RuntimeMessages(GH_RuntimeMessageLevel.Error));
             var model = (ViewportLeader)Value<ViewportAnnotation>(anim);
@@ -278,6 +277,13 @@ namespace Scissortail.Tests
             Assert.Equal(1.0, model.Tag.Status);
             Assert.Equal(1.0, model.LeaderLine.Status);
             Assert.Equal(0.5, model.Label.Status, 6);
+
+            // At status 0 the creator's own drawing shows nothing of the text either.
+            var text = Add(new CreateViewportText_Component(), "Hello", new Point3d(200, 150, 0), null, 40.0);
+            Add(new AnimateViewportAnnotation_Component(), 0.0, Out(text));
+            Solve();
+            var bitmap = Redraw();
+            Assert.Equal(0, CountPixels(bitmap.Clone(new Rectangle(150, 110, 100, 80), bitmap.PixelFormat), Dark));
         }
 
         [Fact]

@@ -39,8 +39,8 @@ namespace Scissortail.Components.Annotations
                 return;
             }
 
-            // The status is set on a copy, so upstream holders keep theirs.
-            var annot = annotation.Value?.Duplicate();
+            // Modifies the incoming object in place, so upstream holders see the new status too.
+            var annot = annotation.Value;
             if (annot != null)
             {
                 annot.Status = status;

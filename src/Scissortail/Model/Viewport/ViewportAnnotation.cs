@@ -36,14 +36,6 @@ namespace Scissortail.Model.Viewport
             }
         }
 
-        /// <summary>
-        /// A copy whose Status can be set without changing the annotation other components hold.
-        /// </summary>
-        public ViewportAnnotation Duplicate()
-        {
-            return (ViewportAnnotation)MemberwiseClone();
-        }
-
         public virtual void UpdateChildrenStatus(double status)
         {
 
